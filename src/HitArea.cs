@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Simple damage manager based on Location of collider
+/// </summary>
+public class HitArea : MonoBehaviour
+{
+    public DamageManager damager;
+    public float damage;
+	
+
+}
