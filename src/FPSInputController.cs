@@ -38,5 +38,7 @@ public class FPSInputController : MonoBehaviour
 		// Multiply the normalized direction vector by the modified length
 		directionVector = directionVector * directionLength;
 	}
+        // Turned to the way the player faces, along the ground.
+        motor.inputMoveDirection = Quaternion.Euler(0, transform.eulerAngles.y, 0) * directionVector;
     }
 }

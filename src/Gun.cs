@@ -172,6 +172,13 @@ public class Gun : MonoBehaviour {
 	
 	public void UpdateGunHanddle(GameObject gun)
 	{
+        if (Input.GetMouseButton(0))
+            Shoot();
+        if (Input.GetMouseButtonDown(1))
+            Zoom();
+        // E steps the zoom scale by a quarter, wrapping round after full zoom.
+        if (Input.GetKeyDown(KeyCode.E))
+            ZoomScale((ZoomRatio + 0.25f) % 1.25f);
 	}
 	
 	bool isZooming = false;

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class HitArea : MonoBehaviour
 {
-    public DamageManager damager;
+    public Enemy damager;
     public float damage;
 	
 

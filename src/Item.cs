@@ -18,4 +18,16 @@ public class Item : MonoBehaviour {
     {
         transform.Rotate(Vector3.up * Time.deltaTime * 100);
 	}
+
+    // Touched by the player: a spare clip for the gun in hand.
+    void OnTriggerEnter(Collider other)
+    {
+        if (!other.GetComponent<Player>())
+            return;
+
+        Player.instance.myGun.PickupAmmoBox();
+        if (hudText)
+            hudText.Add("Ammo +1", Color.green, 1.0f);
+        Destroy(gameObject);
+    }
 }

@@ -1,0 +1,291 @@
+// The start: builds a scene in code, as the engine would load it, then runs the commands typed on standard input (see README.md).
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program
+{
+    static List<Enemy> beasts = new List<Enemy>();
+    static List<Transform> heads = new List<Transform>(), bodies = new List<Transform>();
+
+    public static void Main(string[] args)
+    {
+        if (args.Length > 0 && args[0] == "howto")
+            HowToScene();
+        else if (args.Length > 0 && args[0] == "game")
+            GameScene(args.Length > 1 ? int.Parse(args[1]) : 1, args.Length > 2 ? int.Parse(args[2]) : 1);
+        else
+        {
+            System.Console.WriteLine("usage: game [difficulty 0-2] [seed] | howto");
+            return;
+        }
+
+        string line;
+        while ((line = System.Console.ReadLine()) != null)
+            Do(line);
+    }
+
+    public static void HowToScene()
+    {
+        Engine.NewScene();
+        Make("HowTo", null, 0, 0, 0).AddComponent<HowTo>();
+    }
+
+    /// <summary>The game scene: UI, guns, player, a level of two areas with beasts and targets, and two civilians.</summary>
+    public static void GameScene(int difficulty, int seed)
+    {
+        Engine.NewScene();
+        Random.seed = seed;
+        // Set by the menu scene, which is not part of this code.
+        LevelManager.currentDifficulty = difficulty;
+        beasts.Clear();
+        heads.Clear();
+        bodies.Clear();
+
+        GameObject uiObject = Make("GameUI", null, 0, 0, 0);
+        GameUI ui = uiObject.AddComponent<GameUI>();
+        ui.hp = Label(uiObject, "HP", true);
+        ui.ammo = Label(uiObject, "Ammo", true);
+        ui.coins = Label(uiObject, "Coins", true);
+        ui.wave = Label(uiObject, "Wave", false);
+        ui.noAmmo = Label(uiObject, "No Ammo", false);
+        ui.levelCompleted = Label(uiObject, "level completed", false);
+        ui.levelFailed = Label(uiObject, "level failed", false);
+        ui.scope = Make("scope zoom", uiObject.transform, 0, 0, 0).AddComponent<UISlider>();
+        ui.scope.sliderValue = 0.5f;
+        ui.pauseButton = Label(uiObject, "Pause", true).gameObject;
+        ui.pauseMenu = Label(uiObject, "Paused: Resume | Restart", false).gameObject;
+        ui.scopeButton = Label(uiObject, "Zoom", true).gameObject;
+        ui.gunShopUI = Make("gun shop", null, 0, 0, 0);
+        ui.gunShopUI.SetActive(false);
+
+        GunManager gunManager = Make("GunManager", null, 0, 0, 0).AddComponent<GunManager>();
+        // A head hit of the first gun deals 50 * 2 = 100.
+        gunManager.guns = new GunInfo[] {
+            new GunInfo { name = "Bar", type = Gun.GunType.Bar, startAmmoClip = 2, ammoPerClip = 5, damage = 50, fireRate = 0.2f, stunY = 3 },
+            new GunInfo { name = "Bren", type = Gun.GunType.Bren, startAmmoClip = 3, ammoPerClip = 20, damage = 30, fireRate = 0.1f, stunY = 1 },
+            new GunInfo { name = "Garand", type = Gun.GunType.Garand, startAmmoClip = 2, ammoPerClip = 8, damage = 70, fireRate = 0.5f, stunY = 4, cost = 500 }
+        };
+
+        GameObject bullet = Make("bullet", null, 0, 0, 0);
+        bullet.AddComponent<Bullet>();
+        bullet.AddComponent<Rigidbody>();
+        bullet.AddComponent<SphereCollider>().radius = 0.1f;
+        bullet.SetActive(false);
+
+        GameObject ammoBox = Make("ammo box", null, 0, 0, 0);
+        SphereCollider boxSphere = ammoBox.AddComponent<SphereCollider>();
+        boxSphere.radius = 1.0f;
+        boxSphere.isTrigger = true;
+        ItemManager itemManager = Make("ItemManager", null, 0, 0, 0).AddComponent<ItemManager>();
+        itemManager.items = new Item[] { ammoBox.AddComponent<Item>() };
+        ammoBox.SetActive(false);
+
+        // The player's pivot is at eye height; the bullet spawn sits on it.
+        GameObject playerObject = Make("Player", null, 0, 1.6f, 0);
+        playerObject.tag = "Player";
+        Player player = playerObject.AddComponent<Player>();
+        playerObject.AddComponent<MouseLooking>();
+        playerObject.AddComponent<CharacterMotor>();
+        playerObject.AddComponent<FPSInputController>();
+        playerObject.AddComponent<SphereCollider>().radius = 1.0f;
+        player.bulletSpawn = Make("bullet spawn", playerObject.transform, 0, 0, 0).transform;
+        player.guns = new Gun[gunManager.guns.Length];
+        for (int i = 0; i < player.guns.Length; i++)
+        {
+            GameObject gunObject = Make(gunManager.guns[i].name, playerObject.transform, 0.3f, -0.3f, 0.5f);
+            Gun gun = player.guns[i] = gunObject.AddComponent<Gun>();
+            gun.type = (Gun.GunType)i;
+            gunObject.AddComponent<Animation>();
+            gun.NormalCamera = Make("normal camera", gunObject.transform, 0, 0, 0);
+            gun.NormalCamera.AddComponent<Camera>();
+            gun.ScopeCamera = Make("scope camera", gunObject.transform, 0, 0, 0);
+            gun.ScopeCamera.AddComponent<Camera>();
+            gun.ScopeCamera.SetActive(false);
+            gun.Bullets = bullet;
+            gun.SoundGunFire = new AudioClip { name = gunObject.name + " fire" };
+            gunObject.SetActive(i == 0);
+            GunUIItem item = Make(gunObject.name, ui.gunShopUI.transform, 0, 0, 0).AddComponent<GunUIItem>();
+            item.type = gun.type;
+        }
+        player.myGun = player.guns[0];
+
+        GameObject levelObject = Make("LevelManager", null, 0, 0, 0);
+        LevelManager level = levelObject.AddComponent<LevelManager>();
+        level.areas = new LevelArea[2];
+        for (int a = 0; a < level.areas.Length; a++)
+        {
+            GameObject areaObject = Make("area " + a, levelObject.transform, 100 * a, 0, 0);
+            LevelArea area = level.areas[a] = areaObject.AddComponent<LevelArea>();
+            area.playerPosition = Make("start", areaObject.transform, 0, 1.6f, 0).transform;
+
+            area.targetManager = Make("targets", areaObject.transform, 0, 0, 0).AddComponent<TargetManager>();
+            float[] spots = { -8, 22, 8, 22, 0, 26, -5, 12, 5, 12, 0, 14 };
+            area.targetManager.targets = new Target[spots.Length / 2];
+            for (int t = 0; t < area.targetManager.targets.Length; t++)
+            {
+                Target target = area.targetManager.targets[t] = Make("target " + t, area.targetManager.transform, spots[2 * t], 0, spots[2 * t + 1]).AddComponent<Target>();
+                target.isCover = t >= 3;
+            }
+
+            area.enemies = Make("wave", areaObject.transform, 0, 0, 0).AddComponent<WaveManager>();
+            area.enemies.enemies = new Enemy[3];
+            for (int b = 0; b < area.enemies.enemies.Length; b++)
+            {
+                GameObject beast = Make("beast " + beasts.Count, area.enemies.transform, 4 * b - 4, 0, b == 1 ? 20 : 16);
+                Enemy enemy = area.enemies.enemies[b] = beast.AddComponent<Enemy>();
+                enemy.navMeshAgent = beast.AddComponent<NavAgent>();
+                enemy.Myself = Make("model", beast.transform, 0, 0, 0).transform;
+                enemy.Myself.gameObject.AddComponent<Animation>();
+                heads.Add(HitArea(enemy, "head", 0, 1.8f, 0.5f, 0.4f, 2.0f));
+                bodies.Add(HitArea(enemy, "body", 0, 0.8f, 0, 0.6f, 1.0f));
+                beasts.Add(enemy);
+
+                GameObject hud = Make("HUD " + beast.name, uiObject.transform, 0, 0, 0);
+                HUDText hudText = hud.AddComponent<HUDText>();
+                hudText.enemy = enemy;
+                hudText.hpBar = Make("hp bar " + beast.name, hud.transform, 0, 0, 0).AddComponent<UISlider>();
+                hudText.hpBar.gameObject.SetActive(false);
+            }
+            areaObject.SetActive(a == 0);
+        }
+
+        for (int c = 0; c < 2; c++)
+        {
+            GameObject civilian = Make("civilian " + c, null, c == 0 ? -10 : 10, 0, 8);
+            civilian.tag = "Civilian";
+            civilian.AddComponent<Civilian>();
+            civilian.AddComponent<NavAgent>();
+        }
+    }
+
+    static GameObject Make(string name, Transform parent, float x, float y, float z)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent;
+        go.transform.localPosition = new Vector3(x, y, z);
+        return go;
+    }
+
+    static UILabel Label(GameObject parent, string text, bool active)
+    {
+        UILabel label = Make(text, parent.transform, 0, 0, 0).AddComponent<UILabel>();
+        label.text = text;
+        label.gameObject.SetActive(active);
+        return label;
+    }
+
+    static Transform HitArea(Enemy enemy, string name, float x, float y, float z, float radius, float damage)
+    {
+        GameObject part = Make(name, enemy.transform, x, y, z);
+        HitArea area = part.AddComponent<HitArea>();
+        area.damager = enemy;
+        area.damage = damage;
+        part.AddComponent<SphereCollider>().radius = radius;
+        return part.transform;
+    }
+
+    /// <summary>Runs one command line; an unknown command or a bad argument is said on one line.</summary>
+    public static void Do(string line)
+    {
+        string[] words = line.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+            return;
+
+        try
+        {
+            switch (words[0])
+            {
+                case "wait": Engine.Run(Number(words[1])); break;
+                case "send": GameUI.instance.gameObject.SendMessage(words[1], words.Length > 2 ? Argument(words[2]) : null); break;
+                case "key": Press(Key(words[1])); break;
+                case "mouse": Press(Key("Mouse" + int.Parse(words[1]))); break;
+                case "hold": Input.Press(Key(words[1])); break;
+                case "release": Input.Release(Key(words[1])); break;
+                case "axis": Axis(words); break;
+                case "aim": Aim(int.Parse(words[1]), words.Length > 2 && words[2] == "head"); break;
+                case "show": Show(); break;
+                default: System.Console.WriteLine("unknown command: " + line); break;
+            }
+        }
+        catch (System.Exception e)
+        {
+            System.Console.WriteLine("bad argument: " + line + " (" + e.Message + ")");
+        }
+    }
+
+    static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
+
+    static object Argument(string text)
+    {
+        bool flag;
+        if (bool.TryParse(text, out flag))
+            return flag;
+        return Number(text);
+    }
+
+    static KeyCode Key(string name)
+    {
+        if (!System.Enum.IsDefined(typeof(KeyCode), name))
+            throw new System.ArgumentException("no key " + name);
+        return (KeyCode)System.Enum.Parse(typeof(KeyCode), name);
+    }
+
+    // Pressed in one frame, released in the next.
+    static void Press(KeyCode key)
+    {
+        Input.Press(key);
+        Engine.Frame();
+        Input.Release(key);
+        Engine.Frame();
+    }
+
+    static void Axis(string[] words)
+    {
+        string name = string.Join(" ", words, 1, words.Length - 2);
+        if (name != "Horizontal" && name != "Vertical" && name != "Mouse X" && name != "Mouse Y")
+            throw new System.ArgumentException("no axis " + name);
+        Input.SetAxis(name, Number(words[words.Length - 1]));
+    }
+
+    // Looks from the bullet spawn at a beast's head or body, as a user does with the mouse.
+    static void Aim(int beast, bool head)
+    {
+        Vector3 at = (head ? heads : bodies)[beast].position;
+        Player.instance.GetComponent<MouseLooking>().SetRotation(Quaternion.LookRotation(at - Player.instance.bulletSpawn.position));
+    }
+
+    static void Show()
+    {
+        foreach (UILabel label in Object.FindObjectsOfType<UILabel>())
+            System.Console.WriteLine("label " + label.text);
+        foreach (UISlider slider in Object.FindObjectsOfType<UISlider>())
+            System.Console.WriteLine("slider " + slider.gameObject.name + " " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
+        foreach (string drawn in GUI.drawn)
+            System.Console.WriteLine("gui " + drawn);
+
+        Player player = Player.instance;
+        if (player)
+        {
+            Gun gun = player.myGun;
+            System.Console.WriteLine("player hp " + player.hp + "/" + player.maxHP + " at " + player.transform.position + (player.gameObject.activeSelf ? "" : " hidden"));
+            System.Console.WriteLine("gun " + GunManager.instance.guns[(int)gun.type].name + " rounds " + Field(gun, "ammoin") + " clips " + Field(gun, "ammoClip")
+                + " camera " + (gun.ScopeCamera.activeSelf ? "scope" : "normal") + " fov " + player.currentCamera.fieldOfView);
+        }
+        for (int i = 0; LevelManager.instance && i < beasts.Count; i++)
+            System.Console.WriteLine("beast " + i + " " + beasts[i].status + " hp " + beasts[i].hp + (beasts[i].gameObject.activeInHierarchy ? " active" : " inactive"));
+        GameObject[] civilians = GameObject.FindGameObjectsWithTag("Civilian");
+        for (int i = 0; i < civilians.Length; i++)
+            System.Console.WriteLine("civilian " + i + " at " + civilians[i].transform.position);
+        foreach (GunUIItem item in Object.FindObjectsOfType<GunUIItem>())
+            System.Console.WriteLine("shop " + item.info.name + " $" + item.info.cost + (GunManager.instance.IsOwned(item.type) ? " owned" : " not owned"));
+        if (Application.loadedLevel >= 0)
+            System.Console.WriteLine("level loaded " + Application.loadedLevel);
+    }
+
+    static object Field(Gun gun, string name)
+    {
+        return typeof(Gun).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gun);
+    }
+}
