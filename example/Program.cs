@@ -1,7 +1,7 @@
 // The start: builds a scene in code, as the engine would load it, then runs the commands typed on standard input (see README.md).
 using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
+using System.Linq;
 using UnityEngine;
 
 public static class Program
@@ -20,7 +20,6 @@ public static class Program
             System.Console.WriteLine("usage: game [difficulty 0-2] [seed] | howto");
             return;
         }
-
         string line;
         while ((line = System.Console.ReadLine()) != null)
             Do(line);
@@ -53,7 +52,6 @@ public static class Program
         ui.levelCompleted = Label(uiObject, "level completed", false);
         ui.levelFailed = Label(uiObject, "level failed", false);
         ui.scope = Make("scope zoom", uiObject.transform, 0, 0, 0).AddComponent<UISlider>();
-        ui.scope.sliderValue = 0.5f;
         ui.pauseButton = Label(uiObject, "Pause", true).gameObject;
         ui.pauseMenu = Label(uiObject, "Paused: Resume | Restart", false).gameObject;
         ui.scopeButton = Label(uiObject, "Zoom", true).gameObject;
@@ -78,8 +76,7 @@ public static class Program
         SphereCollider boxSphere = ammoBox.AddComponent<SphereCollider>();
         boxSphere.radius = 1.0f;
         boxSphere.isTrigger = true;
-        ItemManager itemManager = Make("ItemManager", null, 0, 0, 0).AddComponent<ItemManager>();
-        itemManager.items = new Item[] { ammoBox.AddComponent<Item>() };
+        Make("ItemManager", null, 0, 0, 0).AddComponent<ItemManager>().items = new Item[] { ammoBox.AddComponent<Item>() };
         ammoBox.SetActive(false);
 
         // The player's pivot is at eye height; the bullet spawn sits on it.
@@ -102,26 +99,24 @@ public static class Program
             gun.NormalCamera.AddComponent<Camera>();
             gun.ScopeCamera = Make("scope camera", gunObject.transform, 0, 0, 0);
             gun.ScopeCamera.AddComponent<Camera>();
-            gun.ScopeCamera.SetActive(false);
             gun.Bullets = bullet;
             gun.SoundGunFire = new AudioClip { name = gunObject.name + " fire" };
             gunObject.SetActive(i == 0);
-            GunUIItem item = Make(gunObject.name, ui.gunShopUI.transform, 0, 0, 0).AddComponent<GunUIItem>();
-            item.type = gun.type;
+            Make(gunObject.name, ui.gunShopUI.transform, 0, 0, 0).AddComponent<GunUIItem>().type = gun.type;
         }
         player.myGun = player.guns[0];
 
         GameObject levelObject = Make("LevelManager", null, 0, 0, 0);
         LevelManager level = levelObject.AddComponent<LevelManager>();
         level.areas = new LevelArea[2];
+        float[] spots = { -8, 22, 8, 22, 0, 26, -5, 12, 5, 12, 0, 14 };
         for (int a = 0; a < level.areas.Length; a++)
         {
             GameObject areaObject = Make("area " + a, levelObject.transform, 100 * a, 0, 0);
             LevelArea area = level.areas[a] = areaObject.AddComponent<LevelArea>();
             area.playerPosition = Make("start", areaObject.transform, 0, 1.6f, 0).transform;
-
+            // The last three targets are cover.
             area.targetManager = Make("targets", areaObject.transform, 0, 0, 0).AddComponent<TargetManager>();
-            float[] spots = { -8, 22, 8, 22, 0, 26, -5, 12, 5, 12, 0, 14 };
             area.targetManager.targets = new Target[spots.Length / 2];
             for (int t = 0; t < area.targetManager.targets.Length; t++)
             {
@@ -135,11 +130,11 @@ public static class Program
             {
                 GameObject beast = Make("beast " + beasts.Count, area.enemies.transform, 4 * b - 4, 0, b == 1 ? 20 : 16);
                 Enemy enemy = area.enemies.enemies[b] = beast.AddComponent<Enemy>();
-                enemy.navMeshAgent = beast.AddComponent<NavAgent>();
+                beast.AddComponent<NavAgent>();
                 enemy.Myself = Make("model", beast.transform, 0, 0, 0).transform;
                 enemy.Myself.gameObject.AddComponent<Animation>();
-                heads.Add(HitArea(enemy, "head", 0, 1.8f, 0.5f, 0.4f, 2.0f));
-                bodies.Add(HitArea(enemy, "body", 0, 0.8f, 0, 0.6f, 1.0f));
+                heads.Add(HitArea(enemy, "head", 1.8f, 0.5f, 0.4f, 2.0f));
+                bodies.Add(HitArea(enemy, "body", 0.8f, 0, 0.6f, 1.0f));
                 beasts.Add(enemy);
 
                 GameObject hud = Make("HUD " + beast.name, uiObject.transform, 0, 0, 0);
@@ -153,7 +148,7 @@ public static class Program
 
         for (int c = 0; c < 2; c++)
         {
-            GameObject civilian = Make("civilian " + c, null, c == 0 ? -10 : 10, 0, 8);
+            GameObject civilian = Make("civilian " + c, null, 20 * c - 10, 0, 8);
             civilian.tag = "Civilian";
             civilian.AddComponent<Civilian>();
             civilian.AddComponent<NavAgent>();
@@ -176,9 +171,9 @@ public static class Program
         return label;
     }
 
-    static Transform HitArea(Enemy enemy, string name, float x, float y, float z, float radius, float damage)
+    static Transform HitArea(Enemy enemy, string name, float y, float z, float radius, float damage)
     {
-        GameObject part = Make(name, enemy.transform, x, y, z);
+        GameObject part = Make(name, enemy.transform, 0, y, z);
         HitArea area = part.AddComponent<HitArea>();
         area.damager = enemy;
         area.damage = damage;
@@ -190,13 +185,11 @@ public static class Program
     public static void Do(string line)
     {
         string[] words = line.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length == 0)
-            return;
-
         try
         {
-            switch (words[0])
+            switch (words.Length > 0 ? words[0] : "")
             {
+                case "": break;
                 case "wait": Engine.Run(Number(words[1])); break;
                 case "send": GameUI.instance.gameObject.SendMessage(words[1], words.Length > 2 ? Argument(words[2]) : null); break;
                 case "key": Press(Key(words[1])); break;
@@ -220,17 +213,10 @@ public static class Program
     static object Argument(string text)
     {
         bool flag;
-        if (bool.TryParse(text, out flag))
-            return flag;
-        return Number(text);
+        return bool.TryParse(text, out flag) ? flag : (object)Number(text);
     }
 
-    static KeyCode Key(string name)
-    {
-        if (!System.Enum.IsDefined(typeof(KeyCode), name))
-            throw new System.ArgumentException("no key " + name);
-        return (KeyCode)System.Enum.Parse(typeof(KeyCode), name);
-    }
+    static KeyCode Key(string name) { return (KeyCode)System.Enum.Parse(typeof(KeyCode), name); }
 
     // Pressed in one frame, released in the next.
     static void Press(KeyCode key)
@@ -244,7 +230,7 @@ public static class Program
     static void Axis(string[] words)
     {
         string name = string.Join(" ", words, 1, words.Length - 2);
-        if (name != "Horizontal" && name != "Vertical" && name != "Mouse X" && name != "Mouse Y")
+        if (!"Horizontal|Vertical|Mouse X|Mouse Y".Split('|').Contains(name))
             throw new System.ArgumentException("no axis " + name);
         Input.SetAxis(name, Number(words[words.Length - 1]));
     }
@@ -264,20 +250,18 @@ public static class Program
             System.Console.WriteLine("slider " + slider.gameObject.name + " " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
         foreach (string drawn in GUI.drawn)
             System.Console.WriteLine("gui " + drawn);
-
         Player player = Player.instance;
         if (player)
         {
             Gun gun = player.myGun;
             System.Console.WriteLine("player hp " + player.hp + "/" + player.maxHP + " at " + player.transform.position + (player.gameObject.activeSelf ? "" : " hidden"));
-            System.Console.WriteLine("gun " + GunManager.instance.guns[(int)gun.type].name + " rounds " + Field(gun, "ammoin") + " clips " + Field(gun, "ammoClip")
+            System.Console.WriteLine("gun " + gun.gameObject.name + " rounds " + Field(gun, "ammoin") + " clips " + Field(gun, "ammoClip")
                 + " camera " + (gun.ScopeCamera.activeSelf ? "scope" : "normal") + " fov " + player.currentCamera.fieldOfView);
         }
         for (int i = 0; LevelManager.instance && i < beasts.Count; i++)
             System.Console.WriteLine("beast " + i + " " + beasts[i].status + " hp " + beasts[i].hp + (beasts[i].gameObject.activeInHierarchy ? " active" : " inactive"));
-        GameObject[] civilians = GameObject.FindGameObjectsWithTag("Civilian");
-        for (int i = 0; i < civilians.Length; i++)
-            System.Console.WriteLine("civilian " + i + " at " + civilians[i].transform.position);
+        foreach (GameObject civilian in GameObject.FindGameObjectsWithTag("Civilian"))
+            System.Console.WriteLine(civilian.name + " at " + civilian.transform.position);
         foreach (GunUIItem item in Object.FindObjectsOfType<GunUIItem>())
             System.Console.WriteLine("shop " + item.info.name + " $" + item.info.cost + (GunManager.instance.IsOwned(item.type) ? " owned" : " not owned"));
         if (Application.loadedLevel >= 0)
@@ -286,6 +270,6 @@ public static class Program
 
     static object Field(Gun gun, string name)
     {
-        return typeof(Gun).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gun);
+        return typeof(Gun).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(gun);
     }
 }
