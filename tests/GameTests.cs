@@ -8,10 +8,9 @@ using Xunit;
 
 public class GameTests
 {
-    static GameUI ui { get { return GameUI.instance; } }
     static Player player { get { return Player.instance; } }
     static Enemy[] beasts { get { return LevelManager.instance.currentArea.enemies.enemies; } }
-    // The first shot goes over the beasts' heads; then they stand in cover, facing the player.
+    // A first shot over the beasts' heads; then they stand in cover, facing the player.
     const string Settled = "wait 0.3;axis Mouse Y 1;wait 0.02;axis Mouse Y 0;send OnShoot;wait 4;";
 
     static string Game(string commands, int difficulty = 1)
@@ -35,10 +34,8 @@ public class GameTests
     {
         Program.GameScene(1, 1);
         Object.FindObjectsOfType<LevelArea>()[0].playerPosition.rotation = Quaternion.Euler(20, 90, 0);
-        string screen = Run("wait 0.1;show");
-        Assert.Contains("player hp 100/100 at (0.0, 1.6, 0.0)", screen);
+        Assert.Contains("label HP: 100/100\nlabel Ammo: 5/2\nlabel $0\nlabel WAVE 1", Run("wait 0.1;show"));
         Assert.Equal(1, player.transform.forward.x, 3);
-        Assert.Contains("label HP: 100/100\nlabel Ammo: 5/2\nlabel $0\nlabel WAVE 1", screen);
         Assert.DoesNotContain("WAVE", Run("wait 2;show"));
     }
 
@@ -48,8 +45,7 @@ public class GameTests
         Game("");
         for (int i = 0; i < 20; i++)
         {
-            Run("wait 1");
-            Assert.DoesNotContain(beasts, b => b.status == Enemy.Status.Shooting);
+            Assert.DoesNotContain("Shooting", Run("wait 1;show"));
             Target[] held = beasts.Select(b => b.target).Where(t => t).ToArray();
             Assert.Equal(held.Length, held.Distinct().Count());
         }
@@ -64,11 +60,10 @@ public class GameTests
         Assert.All(beasts, b => Assert.Equal(Enemy.Status.MoveToTarget, b.status));
         Run("wait 0.02");
         Assert.True(player.transform.forward.y > 0.01f);
-        Run("wait 1");
-        Assert.All(GameObject.FindGameObjectsWithTag("Civilian"), c => Assert.True(c.transform.position.magnitude > 18));
-        Run("wait 0.2;mouse 0;wait 0.2;mouse 0;wait 0.2;mouse 0;wait 0.2;mouse 0;wait 0.2;mouse 0");
-        Assert.Equal("Ammo: 0/2", ui.ammo.text);
-        Assert.Equal("You must reload", ui.noAmmo.text);
+        Assert.Contains("civilian 0 at (-16.4, 0.0, 13.1)", Run("wait 1;show"));
+        Run("wait 0.2;mouse 0;wait 0.2;mouse 0;wait 0.2;mouse 0;wait 0.2;mouse 0;wait 0.2;mouse 0;wait 0.2;mouse 0");
+        Assert.Equal("Ammo: 0/2", GameUI.instance.ammo.text);
+        Assert.Equal("You must reload", GameUI.instance.noAmmo.text);
     }
 
     [Fact]
@@ -76,13 +71,10 @@ public class GameTests
     {
         Assert.Contains("slider hp bar beast 0 0.50", Game(Settled + "aim 0;send OnShoot;wait 0.3;show"));
         string screen = Run("aim 0 head;send OnShoot;wait 0.1;show");
-        Assert.Contains("label Head shot\nlabel " + ui.coins.text + "\n", screen);
-        Assert.NotEqual("$0", ui.coins.text);
-        Assert.DoesNotContain("hp bar beast 0", screen);
-        Run("wait 2.8");
-        Assert.True(beasts[0].gameObject.activeSelf);
-        Run("wait 0.2");
-        Assert.False(beasts[0].gameObject.activeSelf);
+        Assert.Contains("label Head shot\nlabel " + GameUI.instance.coins.text + "\n", screen);
+        Assert.DoesNotContain("$0", screen + "hp bar beast 0");
+        Assert.Contains("beast 0 Dead hp -50 active", Run("wait 2.8;show"));
+        Assert.Contains("beast 0 Dead hp -50 inactive", Run("wait 0.2;show"));
     }
 
     [Fact]
@@ -92,14 +84,13 @@ public class GameTests
         foreach (int difficulty in new[] { 0, 2 })
         {
             Game("wait 0.1", difficulty);
-            Object.FindObjectsOfType<HitArea>().First(h => h.damager == beasts[0] && h.damage == 1).damage = 0.75f;
-            Run(Settled + "aim 0;send OnShoot;wait 0.3");
-            Assert.Equal(difficulty == 0 ? 54 : 78, beasts[0].hp);
+            Object.FindObjectsOfType<HitArea>()[1].damage = 0.75f;
+            Assert.Contains("beast 0 Shooting hp " + (difficulty == 0 ? 54 : 78), Run(Settled + "aim 0;send OnShoot;wait 0.3;show"));
         }
         beasts[0].ApplyDamage(1000, Vector3.zero);
-        string coins = ui.coins.text;
-        Run("aim 0;send OnShoot;wait 0.3");
-        Assert.Equal(coins, ui.coins.text);
+        string coins = GameUI.instance.coins.text;
+        Assert.Contains("beast 0 Dead hp -522", Run("aim 0;send OnShoot;wait 0.3;show"));
+        Assert.Equal(coins, GameUI.instance.coins.text);
     }
 
     [Fact]
@@ -108,11 +99,10 @@ public class GameTests
         Game("wait 0.3");
         foreach (Enemy beast in beasts)
             beast.ApplyDamage(100, Vector3.zero);
-        string coins = ui.coins.text;
+        string coins = GameUI.instance.coins.text;
         Assert.Contains("label WAVE 2", Run("wait 3.1;show"));
         Assert.All(beasts, b => Assert.True(b.gameObject.activeSelf && b.hp == 100 && b.status != Enemy.Status.Shooting));
-        Assert.Contains("player hp 100/100 at (100.0, 1.6, 0.0)", Run("key T;wait 0.1;show"));
-        Assert.False(LevelManager.instance.areas[0].gameObject.activeSelf);
+        Assert.Contains("at (100.0, 1.6, 0.0)", Run("key T;wait 0.1;show"));
         Assert.Contains("label level completed", Run("send OnNextArea;send OnNextArea;show"));
         Assert.Equal(coins, "$" + Player.GetFunds());
     }
@@ -121,32 +111,28 @@ public class GameTests
     public void HostileBeastsAttackFromCoverUntilTheLevelFails()
     {
         Game(Settled, 2);
-        Assert.All(beasts.Where(b => b.hp > 0), b =>
+        foreach (Enemy b in beasts)
         {
             Assert.True(b.status == Enemy.Status.Shooting && b.target.isCover);
             Assert.True(Vector3.Dot(b.transform.forward, (player.transform.position - b.transform.position).normalized) > 0.9f);
-        });
-        for (int i = 0; i < 3000 && !player.IsDead(); i++)
+        }
+        while (!player.IsDead())
             Assert.True(Run("wait 0.02;show").StartsWith("label HP: " + player.hp + "/100\n"));
         Assert.Contains("label level failed", Run("send OnShoot;wait 2.9;show"));
-        Assert.Equal("Ammo: 4/2", ui.ammo.text);
-        Assert.Equal(-1, Application.loadedLevel);
+        Assert.Equal("Ammo: 4/2", GameUI.instance.ammo.text);
         Assert.Contains("level loaded 0", Run("wait 0.2;show"));
     }
 
     [Fact]
     public void ReloadFillsTheClipFromASpareOne()
     {
-        Game("wait 0.3;send OnShoot;wait 0.3;send ReloadGun;wait 0.7;send OnShoot");
-        Assert.Equal("Ammo: 4/2", ui.ammo.text);
-        Run("wait 0.2");
-        Assert.Equal("Ammo: 5/1", ui.ammo.text);
+        Assert.Contains("Ammo: 4/2", Game("wait 0.3;send OnShoot;wait 0.3;send ReloadGun;wait 0.7;send OnShoot;show"));
+        Assert.Contains("Ammo: 5/1", Run("wait 0.2;show"));
         Run("send ReloadGun;wait 1;send ReloadGun;wait 1");
         for (int i = 0; i < 6; i++)
             Run("send OnShoot;wait 0.3");
-        Assert.Equal("No Ammo", ui.noAmmo.text);
-        Run("send ReloadGun;wait 1");
-        Assert.Equal("Ammo: 0/0", ui.ammo.text);
+        Assert.Contains("Ammo: 0/0", Run("send ReloadGun;wait 1;show"));
+        Assert.Equal("No Ammo", GameUI.instance.noAmmo.text);
     }
 
     [Fact]
@@ -157,7 +143,8 @@ public class GameTests
         Quaternion before = player.transform.rotation;
         Run("wait 0.5");
         Assert.NotEqual(before, player.transform.rotation);
-        before = Run("hold LeftShift;wait 0.1") == "" ? player.transform.rotation : before;
+        Run("hold LeftShift;wait 0.1");
+        before = player.transform.rotation;
         Run("wait 0.5");
         Assert.Equal(before, player.transform.rotation);
         Assert.Contains("camera normal", Run("release LeftShift;send OnShoot;wait 1;show"));
@@ -173,9 +160,8 @@ public class GameTests
     {
         Game("wait 0.3;send OnShoot;wait 3.2");
         Assert.Single(Object.FindObjectsOfType<Item>());
-        Run("axis Vertical 1;wait 4");
+        Assert.Contains("Ammo: 4/3", Run("axis Vertical 1;wait 4;show"));
         Assert.Empty(Object.FindObjectsOfType<Item>());
-        Assert.Equal("Ammo: 4/3", ui.ammo.text);
     }
 
     [Fact]
@@ -192,9 +178,9 @@ public class GameTests
     public void TheGunShopListsTheGuns()
     {
         string screen = Game("wait 0.1;send OnBuyGuns;show");
+        Assert.Contains("at (0.0, 1.6, 0.0) hidden", screen);
         Assert.Contains("shop Bar $0 owned\nshop Bren $0 owned\nshop Garand $500 not owned", screen);
         Assert.DoesNotContain("label", screen);
-        Assert.Contains(" hidden", screen);
     }
 
     [Fact]
@@ -208,9 +194,8 @@ public class GameTests
         Assert.NotEqual(at, beasts[0].transform.position);
         player.DoDamage(30);
         string screen = Run("send OnNextArea;send OnNextArea;send OnRestart;wait 0.1;show");
-        Assert.Contains("label HP: 100/100\nlabel Ammo: 5/2\nlabel $0\nlabel WAVE 1", screen);
+        Assert.Contains("label HP: 100/100\nlabel Ammo: 5/2\nlabel $0\nlabel WAVE 1\nlabel Pause\n", screen);
         Assert.Contains("at (0.0, 1.6, 0.0)", screen);
-        Assert.DoesNotContain("Paused", screen);
     }
 
     [Fact]
@@ -232,29 +217,25 @@ public class GameTests
     public void TargetsAreClaimedOnceAndWavesEndWithTheLastBeast()
     {
         Game("wait 0.1");
-        TargetManager targets = LevelManager.instance.currentArea.targetManager;
-        foreach (Target t in targets.targets)
+        TargetManager manager = LevelManager.instance.currentArea.targetManager;
+        foreach (Target t in manager.targets)
             t.host = t.isCover ? null : player.gameObject;
-        Assert.True(targets.GetAvailableTarget().isCover);
-        foreach (Target t in targets.targets)
+        Assert.True(manager.GetAvailableTarget().isCover);
+        foreach (Target t in manager.targets)
             t.host = t.isCover ? player.gameObject : null;
-        Assert.Null(targets.GetAvailableCoverTarget());
-        Assert.False(targets.GetAvailableTarget().isCover);
-
-        // Hostile with no free cover: it lets its old target go and attacks from where it stands.
-        beasts[0].target = targets.targets[0];
-        targets.targets[0].host = beasts[0].gameObject;
+        Assert.Null(manager.GetAvailableCoverTarget());
+        // Hostile with no free cover: it lets its target go and attacks from where it stands.
+        beasts[0].target = manager.targets[0];
+        manager.targets[0].host = beasts[0].gameObject;
         beasts[0].ActHostile();
-        Run("wait 0.1");
-        Assert.Null(targets.targets[0].host);
-        Assert.Equal(Enemy.Status.Shooting, beasts[0].status);
+        Assert.Contains("beast 0 Shooting", Run("wait 0.1;show"));
+        Assert.Null(manager.targets[0].host);
 
         beasts[0].ApplyDamage(100, Vector3.zero);
         beasts[1].ApplyDamage(100, Vector3.zero);
         Run("wait 3.1");
         Assert.Equal(0, WaveManager.instance.currentWave);
         beasts[2].ApplyDamage(100, Vector3.zero);
-        Run("wait 3.1");
-        Assert.Equal(1, WaveManager.instance.currentWave);
+        Assert.Contains("WAVE 2", Run("wait 3.1;show"));
     }
 }

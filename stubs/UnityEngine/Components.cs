@@ -9,17 +9,16 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        internal Vector3 force, torque;
+        internal Vector3 force;
 
         public void AddForce(Vector3 force) { this.force += force; }
-        public void AddRelativeTorque(Vector3 torque) { this.torque += transform.rotation * torque; }
+        public void AddRelativeTorque(Vector3 torque) { angularVelocity += transform.rotation * torque * Time.fixedDeltaTime; }
     }
 
     public class Collider : Component
     {
         public bool isTrigger;
-        internal Vector3 last;
-        internal bool seen;
+        internal Vector3? last;
     }
 
     public class SphereCollider : Collider
@@ -38,36 +37,38 @@ namespace UnityEngine
         /// <summary>Moves the rigidbodies, then finds the spheres that met during the step, swept from where each was at the last step, and tells both sides in the order they met.</summary>
         internal static void Step()
         {
-            float dt = Time.fixedDeltaTime;
             List<SphereCollider> spheres = Object.FindObjectsOfType<SphereCollider>().ToList();
-            foreach (SphereCollider s in spheres) if (!s.seen) { s.seen = true; s.last = s.transform.position; }
+            foreach (SphereCollider s in spheres) s.last = s.last ?? s.transform.position;
             foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody>())
             {
-                r.velocity += r.force * dt;
-                r.angularVelocity += r.torque * dt;
-                r.force = r.torque = Vector3.zero;
-                r.transform.position += r.velocity * dt;
-                r.transform.Rotate(r.angularVelocity * dt * Mathf.Rad2Deg);
+                r.velocity += r.force * Time.fixedDeltaTime;
+                r.force = Vector3.zero;
+                r.transform.position += r.velocity * Time.fixedDeltaTime;
+                r.transform.Rotate(r.angularVelocity * Time.fixedDeltaTime * Mathf.Rad2Deg);
             }
-            List<KeyValuePair<float, SphereCollider[]>> met = new List<KeyValuePair<float, SphereCollider[]>>();
+            var met = new List<Tuple<float, SphereCollider, SphereCollider>>();
             for (int i = 0; i < spheres.Count; i++)
                 for (int j = i + 1; j < spheres.Count; j++)
                 {
                     SphereCollider a = spheres[i], b = spheres[j];
                     if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger || a.rigidbody || b.rigidbody)) continue;
-                    Vector3 p = a.last - b.last, d = (a.transform.position - a.last) - (b.transform.position - b.last);
+                    Vector3 p = a.last.Value - b.last.Value, d = a.transform.position - a.last.Value - b.transform.position + b.last.Value;
                     float t = d.sqrMagnitude > 0 ? Mathf.Clamp01(-Vector3.Dot(p, d) / d.sqrMagnitude) : 0;
-                    if ((p + d * t).magnitude <= a.radius + b.radius) met.Add(new KeyValuePair<float, SphereCollider[]>(t, new[] { a, b }));
+                    if ((p + d * t).magnitude <= a.radius + b.radius) met.Add(Tuple.Create(t, a, b));
                 }
-            foreach (KeyValuePair<float, SphereCollider[]> m in met.OrderBy(m => m.Key))
-            {
-                SphereCollider a = m.Value[0], b = m.Value[1];
-                if (!a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
-                bool trigger = a.isTrigger || b.isTrigger;
-                Engine.Broadcast(a.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? (object)b : new Collision { collider = b });
-                Engine.Broadcast(b.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? (object)a : new Collision { collider = a });
-            }
+            foreach (var m in met.OrderBy(m => m.Item1))
+                if (m.Item2.gameObject.activeInHierarchy && m.Item3.gameObject.activeInHierarchy)
+                {
+                    Meet(m.Item2, m.Item3);
+                    Meet(m.Item3, m.Item2);
+                }
             foreach (SphereCollider s in spheres) s.last = s.transform.position;
+        }
+
+        static void Meet(Collider a, Collider b)
+        {
+            if (a.isTrigger || b.isTrigger) Engine.Broadcast(a.gameObject, "OnTriggerEnter", b);
+            else Engine.Broadcast(a.gameObject, "OnCollisionEnter", new Collision { collider = b });
         }
     }
 

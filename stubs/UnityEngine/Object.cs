@@ -15,45 +15,25 @@ namespace UnityEngine
 
         public override string ToString() { return name; }
 
-        /// <summary>An active copy of a prefab object, its components and children; references inside the copy point at the copy.</summary>
+        /// <summary>An active copy of a prefab object and its components.</summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             Component c = original as Component;
             GameObject src = c ? c.gameObject : (GameObject)original;
-            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            GameObject copy = Clone(src, null, map);
-            foreach (Object o in map.Values)
-                foreach (System.Reflection.FieldInfo f in o.GetType().GetFields())
-                {
-                    Object v = f.GetValue(o) as Object;
-                    if (!ReferenceEquals(v, null) && map.ContainsKey(v)) f.SetValue(o, map[v]);
-                }
+            GameObject copy = new GameObject(src.name) { tag = src.tag };
+            copy.SetActive(false);
+            foreach (Component k in src.components.Skip(1))
+            {
+                Component n = (Component)k.MemberwiseClone();
+                n.gameObject = copy;
+                Behaviour b = n as Behaviour;
+                if (b) b.awake = b.live = b.started = false;
+                copy.components.Add(n);
+            }
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             copy.SetActive(true);
-            return map[original];
-        }
-
-        static GameObject Clone(GameObject src, Transform parent, Dictionary<Object, Object> map)
-        {
-            GameObject go = new GameObject(src.name) { tag = src.tag };
-            go.SetActive(parent != null && src.activeSelf);
-            map[src] = go;
-            map[src.transform] = go.transform;
-            go.transform.parent = parent;
-            go.transform.localPosition = src.transform.localPosition;
-            go.transform.localRotation = src.transform.localRotation;
-            go.transform.localScale = src.transform.localScale;
-            foreach (Component c in src.components.Where(k => !(k is Transform)))
-            {
-                Component k = (Component)c.MemberwiseClone();
-                Behaviour b = k as Behaviour;
-                if (b) b.awake = b.live = b.started = false;
-                go.components.Add(k);
-                map[c] = k;
-            }
-            foreach (Transform t in src.transform.children) Clone(t.gameObject, go.transform, map);
-            return go;
+            return c ? copy.components[src.components.IndexOf(c)] : copy;
         }
 
         public static void Destroy(Object obj)
@@ -61,18 +41,14 @@ namespace UnityEngine
             GameObject go = (GameObject)obj;
             if (!go) return;
             Engine.Sleep(go);
-            foreach (Behaviour b in Engine.Tree(go, false).ToList())
-                if (b.awake) Engine.Send(b, "OnDestroy");
-            foreach (Behaviour b in Engine.Tree(go, false).ToList()) b.destroyed = true;
+            foreach (Behaviour b in Engine.Behaviours(go)) if (b.awake) Engine.Send(b, "OnDestroy");
+            foreach (GameObject g in Engine.Tree(go).ToList())
+            {
+                g.destroyed = true;
+                g.components.ForEach(k => k.destroyed = true);
+                Engine.objects.Remove(g);
+            }
             go.transform.parent = null;
-            MarkDestroyed(go);
-        }
-
-        static void MarkDestroyed(GameObject go)
-        {
-            go.destroyed = true;
-            Engine.objects.Remove(go);
-            foreach (Transform t in go.transform.children) MarkDestroyed(t.gameObject);
         }
 
         public static void Destroy(Object obj, float seconds)
@@ -119,7 +95,7 @@ namespace UnityEngine
         {
             if (active == value) return;
             active = value;
-            if (value) Engine.Wake(new[] { this });
+            if (value) Engine.Wake(this);
             else Engine.Sleep(this);
         }
 
@@ -129,7 +105,7 @@ namespace UnityEngine
         {
             T c = new T { gameObject = this };
             components.Add(c);
-            if (activeInHierarchy) Engine.Wake(new[] { this });
+            if (activeInHierarchy) Engine.Wake(this);
             return c;
         }
 
@@ -171,9 +147,8 @@ namespace UnityEngine
             get { return on; }
             set
             {
-                if (on == value) return;
                 on = value;
-                if (value && awake && gameObject.activeInHierarchy) { live = true; Engine.Send(this, "OnEnable"); }
+                if (value && awake && !live && gameObject.activeInHierarchy) { live = true; Engine.Send(this, "OnEnable"); }
                 else if (!value && live) { live = false; Engine.Send(this, "OnDisable"); }
             }
         }
@@ -189,7 +164,7 @@ namespace UnityEngine
     {
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
+        public Vector3 localScale = new Vector3(1, 1, 1);
         Transform up;
         internal readonly List<Transform> children = new List<Transform>();
 
@@ -222,8 +197,8 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } }
+        public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
 
         public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
     }
