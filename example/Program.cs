@@ -3,32 +3,34 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using Console = System.Console;
 
 public static class Program
 {
     static List<Enemy> beasts = new List<Enemy>();
-    static List<Transform> heads = new List<Transform>(), bodies = new List<Transform>();
+    // Each beast's head, then its body.
+    static List<Transform> parts = new List<Transform>();
 
     public static void Main(string[] args)
     {
-        if (args.Length > 0 && args[0] == "howto")
+        if (args.Length == 1 && args[0] == "howto")
             HowToScene();
         else if (args.Length > 0 && args[0] == "game")
             GameScene(args.Length > 1 ? int.Parse(args[1]) : 1, args.Length > 2 ? int.Parse(args[2]) : 1);
         else
         {
-            System.Console.WriteLine("usage: game [difficulty 0-2] [seed] | howto");
+            Console.WriteLine("usage: game [difficulty 0-2] [seed] | howto");
             return;
         }
         string line;
-        while ((line = System.Console.ReadLine()) != null)
+        while ((line = Console.ReadLine()) != null)
             Do(line);
     }
 
     public static void HowToScene()
     {
         Engine.NewScene();
-        Make("HowTo", null, 0, 0, 0).AddComponent<HowTo>();
+        Make("HowTo").AddComponent<HowTo>();
     }
 
     /// <summary>The game scene: UI, guns, player, a level of two areas with beasts and targets, and two civilians.</summary>
@@ -39,10 +41,9 @@ public static class Program
         // Set by the menu scene, which is not part of this code.
         LevelManager.currentDifficulty = difficulty;
         beasts.Clear();
-        heads.Clear();
-        bodies.Clear();
+        parts.Clear();
 
-        GameObject uiObject = Make("GameUI", null, 0, 0, 0);
+        GameObject uiObject = Make("GameUI");
         GameUI ui = uiObject.AddComponent<GameUI>();
         ui.hp = Label(uiObject, "HP", true);
         ui.ammo = Label(uiObject, "Ammo", true);
@@ -51,14 +52,13 @@ public static class Program
         ui.noAmmo = Label(uiObject, "No Ammo", false);
         ui.levelCompleted = Label(uiObject, "level completed", false);
         ui.levelFailed = Label(uiObject, "level failed", false);
-        ui.scope = Make("scope zoom", uiObject.transform, 0, 0, 0).AddComponent<UISlider>();
+        ui.scope = Make("scope zoom", uiObject.transform).AddComponent<UISlider>();
         ui.pauseButton = Label(uiObject, "Pause", true).gameObject;
         ui.pauseMenu = Label(uiObject, "Paused: Resume | Restart", false).gameObject;
-        ui.scopeButton = Label(uiObject, "Zoom", true).gameObject;
-        ui.gunShopUI = Make("gun shop", null, 0, 0, 0);
+        ui.gunShopUI = Make("gun shop");
         ui.gunShopUI.SetActive(false);
 
-        GunManager gunManager = Make("GunManager", null, 0, 0, 0).AddComponent<GunManager>();
+        GunManager gunManager = Make("GunManager").AddComponent<GunManager>();
         // A head hit of the first gun deals 50 * 2 = 100.
         gunManager.guns = new GunInfo[] {
             new GunInfo { name = "Bar", type = Gun.GunType.Bar, startAmmoClip = 2, ammoPerClip = 5, damage = 50, fireRate = 0.2f, stunY = 3 },
@@ -66,17 +66,15 @@ public static class Program
             new GunInfo { name = "Garand", type = Gun.GunType.Garand, startAmmoClip = 2, ammoPerClip = 8, damage = 70, fireRate = 0.5f, stunY = 4, cost = 500 }
         };
 
-        GameObject bullet = Make("bullet", null, 0, 0, 0);
+        GameObject bullet = Make("bullet");
         bullet.AddComponent<Bullet>();
         bullet.AddComponent<Rigidbody>();
         bullet.AddComponent<SphereCollider>().radius = 0.1f;
         bullet.SetActive(false);
 
-        GameObject ammoBox = Make("ammo box", null, 0, 0, 0);
-        SphereCollider boxSphere = ammoBox.AddComponent<SphereCollider>();
-        boxSphere.radius = 1.0f;
-        boxSphere.isTrigger = true;
-        Make("ItemManager", null, 0, 0, 0).AddComponent<ItemManager>().items = new Item[] { ammoBox.AddComponent<Item>() };
+        GameObject ammoBox = Make("ammo box");
+        ammoBox.AddComponent<SphereCollider>().isTrigger = true;
+        Make("ItemManager").AddComponent<ItemManager>().items = new Item[] { ammoBox.AddComponent<Item>() };
         ammoBox.SetActive(false);
 
         // The player's pivot is at eye height; the bullet spawn sits on it.
@@ -86,8 +84,8 @@ public static class Program
         playerObject.AddComponent<MouseLooking>();
         playerObject.AddComponent<CharacterMotor>();
         playerObject.AddComponent<FPSInputController>();
-        playerObject.AddComponent<SphereCollider>().radius = 1.0f;
-        player.bulletSpawn = Make("bullet spawn", playerObject.transform, 0, 0, 0).transform;
+        playerObject.AddComponent<SphereCollider>().radius = 1.2f;
+        player.bulletSpawn = Make("bullet spawn", playerObject.transform).transform;
         player.guns = new Gun[gunManager.guns.Length];
         for (int i = 0; i < player.guns.Length; i++)
         {
@@ -95,18 +93,17 @@ public static class Program
             Gun gun = player.guns[i] = gunObject.AddComponent<Gun>();
             gun.type = (Gun.GunType)i;
             gunObject.AddComponent<Animation>();
-            gun.NormalCamera = Make("normal camera", gunObject.transform, 0, 0, 0);
+            gun.NormalCamera = Make("normal camera", gunObject.transform);
             gun.NormalCamera.AddComponent<Camera>();
-            gun.ScopeCamera = Make("scope camera", gunObject.transform, 0, 0, 0);
+            gun.ScopeCamera = Make("scope camera", gunObject.transform);
             gun.ScopeCamera.AddComponent<Camera>();
             gun.Bullets = bullet;
-            gun.SoundGunFire = new AudioClip { name = gunObject.name + " fire" };
             gunObject.SetActive(i == 0);
-            Make(gunObject.name, ui.gunShopUI.transform, 0, 0, 0).AddComponent<GunUIItem>().type = gun.type;
+            Make(gunObject.name, ui.gunShopUI.transform).AddComponent<GunUIItem>().type = gun.type;
         }
         player.myGun = player.guns[0];
 
-        GameObject levelObject = Make("LevelManager", null, 0, 0, 0);
+        GameObject levelObject = Make("LevelManager");
         LevelManager level = levelObject.AddComponent<LevelManager>();
         level.areas = new LevelArea[2];
         float[] spots = { -8, 22, 8, 22, 0, 26, -5, 12, 5, 12, 0, 14 };
@@ -116,7 +113,7 @@ public static class Program
             LevelArea area = level.areas[a] = areaObject.AddComponent<LevelArea>();
             area.playerPosition = Make("start", areaObject.transform, 0, 1.6f, 0).transform;
             // The last three targets are cover.
-            area.targetManager = Make("targets", areaObject.transform, 0, 0, 0).AddComponent<TargetManager>();
+            area.targetManager = Make("targets", areaObject.transform).AddComponent<TargetManager>();
             area.targetManager.targets = new Target[spots.Length / 2];
             for (int t = 0; t < area.targetManager.targets.Length; t++)
             {
@@ -124,23 +121,22 @@ public static class Program
                 target.isCover = t >= 3;
             }
 
-            area.enemies = Make("wave", areaObject.transform, 0, 0, 0).AddComponent<WaveManager>();
+            area.enemies = Make("wave", areaObject.transform).AddComponent<WaveManager>();
             area.enemies.enemies = new Enemy[3];
             for (int b = 0; b < area.enemies.enemies.Length; b++)
             {
                 GameObject beast = Make("beast " + beasts.Count, area.enemies.transform, 4 * b - 4, 0, b == 1 ? 20 : 16);
                 Enemy enemy = area.enemies.enemies[b] = beast.AddComponent<Enemy>();
                 beast.AddComponent<NavAgent>();
-                enemy.Myself = Make("model", beast.transform, 0, 0, 0).transform;
+                enemy.Myself = Make("model", beast.transform).transform;
                 enemy.Myself.gameObject.AddComponent<Animation>();
-                heads.Add(HitArea(enemy, "head", 1.8f, 0.5f, 0.4f, 2.0f));
-                bodies.Add(HitArea(enemy, "body", 0.8f, 0, 0.6f, 1.0f));
+                parts.Add(HitArea(enemy, "head", 1.8f, 0.5f, 0.4f, 2.0f));
+                parts.Add(HitArea(enemy, "body", 0.8f, 0, 0.6f, 1.0f));
                 beasts.Add(enemy);
 
-                GameObject hud = Make("HUD " + beast.name, uiObject.transform, 0, 0, 0);
-                HUDText hudText = hud.AddComponent<HUDText>();
+                HUDText hudText = Make("HUD " + beast.name, uiObject.transform).AddComponent<HUDText>();
                 hudText.enemy = enemy;
-                hudText.hpBar = Make("hp bar " + beast.name, hud.transform, 0, 0, 0).AddComponent<UISlider>();
+                hudText.hpBar = Make("hp bar " + beast.name, hudText.transform).AddComponent<UISlider>();
                 hudText.hpBar.gameObject.SetActive(false);
             }
             areaObject.SetActive(a == 0);
@@ -155,7 +151,7 @@ public static class Program
         }
     }
 
-    static GameObject Make(string name, Transform parent, float x, float y, float z)
+    static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
     {
         GameObject go = new GameObject(name);
         go.transform.parent = parent;
@@ -165,7 +161,7 @@ public static class Program
 
     static UILabel Label(GameObject parent, string text, bool active)
     {
-        UILabel label = Make(text, parent.transform, 0, 0, 0).AddComponent<UILabel>();
+        UILabel label = Make(text, parent.transform).AddComponent<UILabel>();
         label.text = text;
         label.gameObject.SetActive(active);
         return label;
@@ -199,12 +195,12 @@ public static class Program
                 case "axis": Axis(words); break;
                 case "aim": Aim(int.Parse(words[1]), words.Length > 2 && words[2] == "head"); break;
                 case "show": Show(); break;
-                default: System.Console.WriteLine("unknown command: " + line); break;
+                default: Console.WriteLine("unknown command: " + line); break;
             }
         }
         catch (System.Exception e)
         {
-            System.Console.WriteLine("bad argument: " + line + " (" + e.Message + ")");
+            Console.WriteLine("bad argument: " + line + " (" + e.Message + ")");
         }
     }
 
@@ -238,34 +234,34 @@ public static class Program
     // Looks from the bullet spawn at a beast's head or body, as a user does with the mouse.
     static void Aim(int beast, bool head)
     {
-        Vector3 at = (head ? heads : bodies)[beast].position;
+        Vector3 at = parts[2 * beast + (head ? 0 : 1)].position;
         Player.instance.GetComponent<MouseLooking>().SetRotation(Quaternion.LookRotation(at - Player.instance.bulletSpawn.position));
     }
 
     static void Show()
     {
         foreach (UILabel label in Object.FindObjectsOfType<UILabel>())
-            System.Console.WriteLine("label " + label.text);
+            Console.WriteLine("label " + label.text);
         foreach (UISlider slider in Object.FindObjectsOfType<UISlider>())
-            System.Console.WriteLine("slider " + slider.gameObject.name + " " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
+            Console.WriteLine("slider " + slider.gameObject.name + " " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
         foreach (string drawn in GUI.drawn)
-            System.Console.WriteLine("gui " + drawn);
+            Console.WriteLine("gui " + drawn);
         Player player = Player.instance;
         if (player)
         {
             Gun gun = player.myGun;
-            System.Console.WriteLine("player hp " + player.hp + "/" + player.maxHP + " at " + player.transform.position + (player.gameObject.activeSelf ? "" : " hidden"));
-            System.Console.WriteLine("gun " + gun.gameObject.name + " rounds " + Field(gun, "ammoin") + " clips " + Field(gun, "ammoClip")
+            Console.WriteLine("player hp " + player.hp + "/" + player.maxHP + " at " + player.transform.position + (player.gameObject.activeSelf ? "" : " hidden"));
+            Console.WriteLine("gun " + gun.gameObject.name + " rounds " + Field(gun, "ammoin") + " clips " + Field(gun, "ammoClip")
                 + " camera " + (gun.ScopeCamera.activeSelf ? "scope" : "normal") + " fov " + player.currentCamera.fieldOfView);
         }
         for (int i = 0; LevelManager.instance && i < beasts.Count; i++)
-            System.Console.WriteLine("beast " + i + " " + beasts[i].status + " hp " + beasts[i].hp + (beasts[i].gameObject.activeInHierarchy ? " active" : " inactive"));
+            Console.WriteLine("beast " + i + " " + beasts[i].status + " hp " + beasts[i].hp + (beasts[i].gameObject.activeInHierarchy ? " active" : " inactive"));
         foreach (GameObject civilian in GameObject.FindGameObjectsWithTag("Civilian"))
-            System.Console.WriteLine(civilian.name + " at " + civilian.transform.position);
+            Console.WriteLine(civilian.name + " at " + civilian.transform.position);
         foreach (GunUIItem item in Object.FindObjectsOfType<GunUIItem>())
-            System.Console.WriteLine("shop " + item.info.name + " $" + item.info.cost + (GunManager.instance.IsOwned(item.type) ? " owned" : " not owned"));
+            Console.WriteLine("shop " + item.info.name + " $" + item.info.cost + (GunManager.instance.IsOwned(item.type) ? " owned" : " not owned"));
         if (Application.loadedLevel >= 0)
-            System.Console.WriteLine("level loaded " + Application.loadedLevel);
+            Console.WriteLine("level loaded " + Application.loadedLevel);
     }
 
     static object Field(Gun gun, string name)

@@ -13,9 +13,7 @@ public class GunManager : MonoBehaviour
         instance = this;
     }
 
-    /// <summary>
-    /// A gun that costs nothing is owned; so is one the gun shop marked bought.
-    /// </summary>
+    // A gun that costs nothing is owned; so is one the gun shop marked bought.
     public bool IsOwned(Gun.GunType type)
     {
         return guns[(int)type].cost == 0 || PlayerPrefs.GetInt("bought" + type, 0) == 1;

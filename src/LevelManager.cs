@@ -5,9 +5,7 @@ using UnityEngine;
 /// </summary>
 public class LevelManager : MonoBehaviour
 {
-    /// <summary>
-    /// 0 easy, 1 normal, 2 hard; set by the menu before the level loads.
-    /// </summary>
+    // 0 easy, 1 normal, 2 hard; set by the menu before the level loads.
     public static int currentDifficulty = 1;
     public static LevelManager instance;
 
@@ -20,9 +18,7 @@ public class LevelManager : MonoBehaviour
         currentArea = areas[0];
     }
 
-    /// <summary>
-    /// Moves on to the area after the current one, or completes the level after the last.
-    /// </summary>
+    // Moves on to the area after the current one, or completes the level after the last.
     public void NextArea()
     {
         int next = System.Array.IndexOf(areas, currentArea) + 1;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// The player: hp, the coins earned in this level, the guns carried and the one in hand.
@@ -58,18 +57,14 @@ public class Player : MonoBehaviour
         return PlayerPrefs.GetInt("funds", 0);
     }
 
-    /// <summary>
-    /// Banks the coins of this level into the funds.
-    /// </summary>
+    // Banks the coins of this level into the funds.
     public static void FinishLevel()
     {
         PlayerPrefs.SetInt("funds", GetFunds() + instance.coins);
         instance.coins = 0;
     }
 
-    /// <summary>
-    /// Brings the next owned gun into hand; with one owned gun nothing changes.
-    /// </summary>
+    // Brings the next owned gun into hand; with one owned gun nothing changes.
     public void NextGun()
     {
         int current = System.Array.IndexOf(guns, myGun);

@@ -1,5 +1,5 @@
 using UnityEngine;
-using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// The targets of an area that beasts walk to; a target is free while no beast holds it.
@@ -21,16 +21,7 @@ public class TargetManager : MonoBehaviour
     // A random free target, or null when none is free.
     Target GetFree(bool coverOnly)
     {
-        List<Target> free = new List<Target>();
-        foreach (Target t in targets)
-        {
-            if (!t.host && (t.isCover || !coverOnly))
-                free.Add(t);
-        }
-
-        if (free.Count == 0)
-            return null;
-
-        return free[Random.Range(0, free.Count)];
+        Target[] free = targets.Where(t => !t.host && (t.isCover || !coverOnly)).ToArray();
+        return free.Length == 0 ? null : free[Random.Range(0, free.Length)];
     }
 }

@@ -6,9 +6,7 @@ using UnityEngine;
 /// </summary>
 public class WaveManager : MonoBehaviour
 {
-    /// <summary>
-    /// The wave manager whose wave runs.
-    /// </summary>
+    // The wave manager whose wave runs.
     public static WaveManager instance;
 
     public Enemy[] enemies;

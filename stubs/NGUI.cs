@@ -13,20 +13,21 @@ public class UISlider : MonoBehaviour
     public float sliderValue = 1;
 }
 
-/// <summary>Moves a value from where it was to a target over the duration, then disables itself; the easing method is kept, not applied.</summary>
-public abstract class UITweener : MonoBehaviour
+// Moves a value to its target over the duration; the easing method is kept, not applied.
+public class UITweener : MonoBehaviour
 {
     public enum Method { Linear, EaseInOut, BounceOut }
 
     public Method method;
-    public float duration;
-    float elapsed;
+    float duration, elapsed;
+    System.Action<float> sample;
 
-    protected static T Begin<T>(GameObject go, float duration) where T : UITweener, new()
+    protected static T Begin<T>(GameObject go, float duration, System.Action<float> sample) where T : UITweener, new()
     {
         T tween = go.GetComponent<T>() ?? go.AddComponent<T>();
         tween.duration = duration;
         tween.elapsed = 0;
+        tween.sample = sample;
         tween.enabled = true;
         return tween;
     }
@@ -34,40 +35,26 @@ public abstract class UITweener : MonoBehaviour
     void Update()
     {
         elapsed += Time.deltaTime;
-        float factor = duration > 0 ? Mathf.Clamp01(elapsed / duration) : 1;
-        Sample(factor);
-        if (factor >= 1) enabled = false;
+        sample(duration > 0 ? Mathf.Clamp01(elapsed / duration) : 1);
+        enabled = elapsed < duration;
     }
-
-    protected abstract void Sample(float factor);
 }
 
 public class TweenScale : UITweener
 {
-    public Vector3 from, to;
-
     public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
     {
-        TweenScale tween = Begin<TweenScale>(go, duration);
-        tween.from = go.transform.localScale;
-        tween.to = scale;
-        return tween;
+        Vector3 from = go.transform.localScale;
+        return Begin<TweenScale>(go, duration, f => go.transform.localScale = from + (scale - from) * f);
     }
-
-    protected override void Sample(float factor) { transform.localScale = from + (to - from) * factor; }
 }
 
 public class TweenAlpha : UITweener
 {
-    public float from, to;
-
     public static TweenAlpha Begin(GameObject go, float duration, float alpha)
     {
-        TweenAlpha tween = Begin<TweenAlpha>(go, duration);
-        tween.from = go.GetComponent<UILabel>().alpha;
-        tween.to = alpha;
-        return tween;
+        UILabel label = go.GetComponent<UILabel>();
+        float from = label.alpha;
+        return Begin<TweenAlpha>(go, duration, f => label.alpha = Mathf.Lerp(from, alpha, f));
     }
-
-    protected override void Sample(float factor) { GetComponent<UILabel>().alpha = Mathf.Lerp(from, to, factor); }
 }

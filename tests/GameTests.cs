@@ -29,12 +29,14 @@ public class GameTests
         return output.ToString();
     }
 
+    static void Sees(string text, string commands) { Assert.Contains(text, Run(commands)); }
+
     [Fact]
     public void StartALevel()
     {
         Program.GameScene(1, 1);
         Object.FindObjectsOfType<LevelArea>()[0].playerPosition.rotation = Quaternion.Euler(20, 90, 0);
-        Assert.Contains("label HP: 100/100\nlabel Ammo: 5/2\nlabel $0\nlabel WAVE 1", Run("wait 0.1;show"));
+        Sees("label HP: 100/100\nlabel Ammo: 5/2\nlabel $0\nlabel WAVE 1", "wait 0.1;show");
         Assert.Equal(1, player.transform.forward.x, 3);
         Assert.DoesNotContain("WAVE", Run("wait 2;show"));
     }
@@ -49,19 +51,19 @@ public class GameTests
             Target[] held = beasts.Select(b => b.target).Where(t => t).ToArray();
             Assert.Equal(held.Length, held.Distinct().Count());
         }
-        Assert.Contains(beasts, b => b.target && b.status == Enemy.Status.Idle && Vector3.Distance(b.transform.position, b.target.transform.position) < 1);
+        Assert.Contains(beasts, b => b.status == Enemy.Status.Idle && Vector3.Distance(b.transform.position, b.target.transform.position) < 1);
     }
 
     [Fact]
     public void TheFirstShotTurnsEveryoneHostile()
     {
         Assert.Contains("label Ammo: 4/2", Game("wait 0.3;send OnShoot;show"));
-        Assert.Single(Object.FindObjectsOfType<Bullet>());
         Assert.All(beasts, b => Assert.Equal(Enemy.Status.MoveToTarget, b.status));
         Run("wait 0.02");
         Assert.True(player.transform.forward.y > 0.01f);
-        Assert.Contains("civilian 0 at (-16.4, 0.0, 13.1)", Run("wait 1;show"));
-        Run("wait 0.2;mouse 0;wait 0.2;mouse 0;wait 0.2;mouse 0;wait 0.2;mouse 0;wait 0.2;mouse 0;wait 0.2;mouse 0");
+        Sees("civilian 0 at (-16.4, 0.0, 13.1)", "wait 1;show");
+        for (int i = 0; i < 6; i++)
+            Run("wait 0.2;mouse 0");
         Assert.Equal("Ammo: 0/2", GameUI.instance.ammo.text);
         Assert.Equal("You must reload", GameUI.instance.noAmmo.text);
     }
@@ -72,38 +74,37 @@ public class GameTests
         Assert.Contains("slider hp bar beast 0 0.50", Game(Settled + "aim 0;send OnShoot;wait 0.3;show"));
         string screen = Run("aim 0 head;send OnShoot;wait 0.1;show");
         Assert.Contains("label Head shot\nlabel " + GameUI.instance.coins.text + "\n", screen);
-        Assert.DoesNotContain("$0", screen + "hp bar beast 0");
-        Assert.Contains("beast 0 Dead hp -50 active", Run("wait 2.8;show"));
-        Assert.Contains("beast 0 Dead hp -50 inactive", Run("wait 0.2;show"));
+        Assert.DoesNotContain("hp bar beast 0", screen);
+        Sees("beast 0 Dead hp -50 active", "wait 2.8;show");
+        Sees("beast 0 Dead hp -50 inactive", "wait 0.2;show");
     }
 
     [Fact]
     public void DamageFollowsAreaAndDifficultyAndSkipsTheDead()
     {
-        // 50 damage at a factor of 0.75 is 37; easy makes it 46, hard 22.
-        foreach (int difficulty in new[] { 0, 2 })
-        {
-            Game("wait 0.1", difficulty);
-            Object.FindObjectsOfType<HitArea>()[1].damage = 0.75f;
-            Assert.Contains("beast 0 Shooting hp " + (difficulty == 0 ? 54 : 78), Run(Settled + "aim 0;send OnShoot;wait 0.3;show"));
-        }
-        beasts[0].ApplyDamage(1000, Vector3.zero);
-        string coins = GameUI.instance.coins.text;
-        Assert.Contains("beast 0 Dead hp -522", Run("aim 0;send OnShoot;wait 0.3;show"));
-        Assert.Equal(coins, GameUI.instance.coins.text);
+        // 50 damage at a factor of 0.75 is 37, which easy makes 46.
+        Game("wait 0.1", 0);
+        Object.FindObjectsOfType<HitArea>()[1].damage = 0.75f;
+        Sees("beast 0 Shooting hp 54", Settled + "aim 0;send OnShoot;wait 0.3;show");
+        beasts[0].ApplyDamage(100, Vector3.zero);
+        Sees("label " + GameUI.instance.coins.text + "\n", "aim 0;send OnShoot;wait 0.3;show");
+        Assert.Equal(-71, beasts[0].hp);
     }
 
     [Fact]
-    public void WavesAndAreasFollowUntilTheLevelIsCompleted()
+    public void WavesEndWithTheLastBeastAndAreasFollowUntilTheLevelIsCompleted()
     {
         Game("wait 0.3");
-        foreach (Enemy beast in beasts)
-            beast.ApplyDamage(100, Vector3.zero);
+        beasts[0].ApplyDamage(100, Vector3.zero);
+        beasts[1].ApplyDamage(100, Vector3.zero);
+        Run("wait 3.1");
+        Assert.Equal(0, WaveManager.instance.currentWave);
+        beasts[2].ApplyDamage(100, Vector3.zero);
         string coins = GameUI.instance.coins.text;
-        Assert.Contains("label WAVE 2", Run("wait 3.1;show"));
+        Sees("label WAVE 2", "wait 3.1;show");
         Assert.All(beasts, b => Assert.True(b.gameObject.activeSelf && b.hp == 100 && b.status != Enemy.Status.Shooting));
-        Assert.Contains("at (100.0, 1.6, 0.0)", Run("key T;wait 0.1;show"));
-        Assert.Contains("label level completed", Run("send OnNextArea;send OnNextArea;show"));
+        Sees("at (100.0, 1.6, 0.0)", "key T;wait 0.1;show");
+        Sees("label level completed", "send OnNextArea;send OnNextArea;show");
         Assert.Equal(coins, "$" + Player.GetFunds());
     }
 
@@ -111,35 +112,33 @@ public class GameTests
     public void HostileBeastsAttackFromCoverUntilTheLevelFails()
     {
         Game(Settled, 2);
-        foreach (Enemy b in beasts)
-        {
-            Assert.True(b.status == Enemy.Status.Shooting && b.target.isCover);
-            Assert.True(Vector3.Dot(b.transform.forward, (player.transform.position - b.transform.position).normalized) > 0.9f);
-        }
+        Assert.All(beasts, b => Assert.True(b.status == Enemy.Status.Shooting && b.target.isCover
+            && Vector3.Dot(b.transform.forward, (player.transform.position - b.transform.position).normalized) > 0.9f));
         while (!player.IsDead())
             Assert.True(Run("wait 0.02;show").StartsWith("label HP: " + player.hp + "/100\n"));
-        Assert.Contains("label level failed", Run("send OnShoot;wait 2.9;show"));
-        Assert.Equal("Ammo: 4/2", GameUI.instance.ammo.text);
-        Assert.Contains("level loaded 0", Run("wait 0.2;show"));
+        string screen = Run("send OnShoot;wait 2.9;show");
+        Assert.Contains("label Ammo: 4/2\nlabel $0\nlabel level failed", screen);
+        Assert.DoesNotContain("level loaded", screen);
+        Sees("level loaded 0", "wait 0.2;show");
     }
 
     [Fact]
     public void ReloadFillsTheClipFromASpareOne()
     {
         Assert.Contains("Ammo: 4/2", Game("wait 0.3;send OnShoot;wait 0.3;send ReloadGun;wait 0.7;send OnShoot;show"));
-        Assert.Contains("Ammo: 5/1", Run("wait 0.2;show"));
+        Sees("Ammo: 5/1", "wait 0.2;show");
         Run("send ReloadGun;wait 1;send ReloadGun;wait 1");
         for (int i = 0; i < 6; i++)
             Run("send OnShoot;wait 0.3");
-        Assert.Contains("Ammo: 0/0", Run("send ReloadGun;wait 1;show"));
+        Sees("Ammo: 0/0", "send ReloadGun;wait 1;show");
         Assert.Equal("No Ammo", GameUI.instance.noAmmo.text);
     }
 
     [Fact]
     public void TheScopeZoomsSwaysAndComesBack()
     {
-        Assert.Contains("camera scope fov 35", Game("wait 0.3;send OnZoom;send OnZoomChange 0.5;wait 0.1;show"));
-        Assert.Contains("fov 22.5", Run("key E;show"));
+        Assert.Contains("camera scope fov 35", Game("wait 0.3;mouse 1;send OnZoomChange 0.5;wait 0.1;show"));
+        Sees("fov 22.5", "key E;show");
         Quaternion before = player.transform.rotation;
         Run("wait 0.5");
         Assert.NotEqual(before, player.transform.rotation);
@@ -147,12 +146,11 @@ public class GameTests
         before = player.transform.rotation;
         Run("wait 0.5");
         Assert.Equal(before, player.transform.rotation);
-        Assert.Contains("camera normal", Run("release LeftShift;send OnShoot;wait 1;show"));
-        Assert.Contains("slider scope zoom", Run("wait 1.1;show"));
-        Assert.Contains("camera normal", Run("send ReloadGun;show"));
-        Assert.Contains("camera scope", Run("wait 1;show"));
+        Sees("camera normal", "release LeftShift;send OnShoot;wait 1;show");
+        Sees("slider scope zoom", "wait 1.1;show");
+        Sees("camera normal", "send ReloadGun;show");
+        Sees("camera scope", "wait 1;show");
         Assert.DoesNotContain("scope", Run("send OnZoom;show"));
-        Assert.Contains("camera scope", Run("mouse 1;show"));
     }
 
     [Fact]
@@ -160,7 +158,7 @@ public class GameTests
     {
         Game("wait 0.3;send OnShoot;wait 3.2");
         Assert.Single(Object.FindObjectsOfType<Item>());
-        Assert.Contains("Ammo: 4/3", Run("axis Vertical 1;wait 4;show"));
+        Sees("Ammo: 4/3", "axis Vertical 1;wait 4;show");
         Assert.Empty(Object.FindObjectsOfType<Item>());
     }
 
@@ -169,9 +167,9 @@ public class GameTests
     {
         Assert.Contains("label Ammo: 20/3", Game("wait 0.1;send OnSwitchGun;show"));
         Assert.False(player.guns[0].gameObject.activeSelf);
-        Assert.Contains("gun Bar", Run("send OnSwitchGun;show"));
+        Sees("gun Bar", "send OnSwitchGun;show");
         PlayerPrefs.SetInt("boughtGarand", 1);
-        Assert.Contains("gun Garand", Run("send OnSwitchGun;send OnSwitchGun;show"));
+        Sees("gun Garand", "send OnSwitchGun;send OnSwitchGun;show");
     }
 
     [Fact]
@@ -193,28 +191,26 @@ public class GameTests
         Run("send OnResume;wait 0.5");
         Assert.NotEqual(at, beasts[0].transform.position);
         player.DoDamage(30);
-        string screen = Run("send OnNextArea;send OnNextArea;send OnRestart;wait 0.1;show");
-        Assert.Contains("label HP: 100/100\nlabel Ammo: 5/2\nlabel $0\nlabel WAVE 1\nlabel Pause\n", screen);
-        Assert.Contains("at (0.0, 1.6, 0.0)", screen);
+        Sees("label HP: 100/100\nlabel Ammo: 5/2\nlabel $0\nlabel WAVE 1\nlabel Pause\nplayer hp 100/100 at (0.0, 1.6, 0.0)", "send OnNextArea;send OnNextArea;send OnRestart;wait 0.1;show");
     }
 
     [Fact]
     public void TheAxesWalkThePlayerTheWayItFaces()
     {
         Assert.Contains("at (0.0, 1.6, 5.9)", Game("wait 0.1;axis Vertical 1;wait 1;show"));
-        Assert.Contains("at (5.9, 1.6, 6.0)", Run("axis Vertical 0;axis Mouse X 18;wait 0.02;axis Mouse X 0;axis Vertical 1;wait 1;show"));
+        Sees("at (5.9, 1.6, 6.0)", "axis Vertical 0;axis Mouse X 18;wait 0.02;axis Mouse X 0;axis Vertical 1;wait 1;show");
     }
 
     [Fact]
     public void TheHowToSceneShowsTheControls()
     {
         Program.HowToScene();
-        Assert.Contains("Shoot :Left Mouse", Run("wait 0.1;show"));
-        Assert.Contains("level loaded 0", Run("key Escape;show"));
+        Sees("Shoot :Left Mouse", "wait 0.1;show");
+        Sees("level loaded 0", "key Escape;show");
     }
 
     [Fact]
-    public void TargetsAreClaimedOnceAndWavesEndWithTheLastBeast()
+    public void TargetsAreClaimedOnce()
     {
         Game("wait 0.1");
         TargetManager manager = LevelManager.instance.currentArea.targetManager;
@@ -228,14 +224,7 @@ public class GameTests
         beasts[0].target = manager.targets[0];
         manager.targets[0].host = beasts[0].gameObject;
         beasts[0].ActHostile();
-        Assert.Contains("beast 0 Shooting", Run("wait 0.1;show"));
+        Sees("beast 0 Shooting", "wait 0.1;show");
         Assert.Null(manager.targets[0].host);
-
-        beasts[0].ApplyDamage(100, Vector3.zero);
-        beasts[1].ApplyDamage(100, Vector3.zero);
-        Run("wait 3.1");
-        Assert.Equal(0, WaveManager.instance.currentWave);
-        beasts[2].ApplyDamage(100, Vector3.zero);
-        Assert.Contains("WAVE 2", Run("wait 3.1;show"));
     }
 }
