@@ -1,4 +1,4 @@
-// The start: builds a scene in code, as the engine would load it, then runs the commands typed on standard input (see README.md).
+// The start: builds a scene in code, as the engine would load it, then runs the commands typed (README.md).
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -8,8 +8,6 @@ using Console = System.Console;
 public static class Program
 {
     static List<Enemy> beasts = new List<Enemy>();
-    // Each beast's head, then its body.
-    static List<Transform> parts = new List<Transform>();
 
     public static void Main(string[] args)
     {
@@ -33,7 +31,7 @@ public static class Program
         Make("HowTo").AddComponent<HowTo>();
     }
 
-    /// <summary>The game scene: UI, guns, player, a level of two areas with beasts and targets, and two civilians.</summary>
+    // UI, guns, player, a level of two areas with beasts and targets, and two civilians.
     public static void GameScene(int difficulty, int seed)
     {
         Engine.NewScene();
@@ -41,7 +39,6 @@ public static class Program
         // Set by the menu scene, which is not part of this code.
         LevelManager.currentDifficulty = difficulty;
         beasts.Clear();
-        parts.Clear();
 
         GameObject uiObject = Make("GameUI");
         GameUI ui = uiObject.AddComponent<GameUI>();
@@ -130,8 +127,8 @@ public static class Program
                 beast.AddComponent<NavAgent>();
                 enemy.Myself = Make("model", beast.transform).transform;
                 enemy.Myself.gameObject.AddComponent<Animation>();
-                parts.Add(HitArea(enemy, "head", 1.8f, 0.5f, 0.4f, 2.0f));
-                parts.Add(HitArea(enemy, "body", 0.8f, 0, 0.6f, 1.0f));
+                HitArea(enemy, "head", 1.8f, 0.5f, 0.4f, 2.0f);
+                HitArea(enemy, "body", 0.8f, 0, 0.6f, 1.0f);
                 beasts.Add(enemy);
 
                 HUDText hudText = Make("HUD " + beast.name, uiObject.transform).AddComponent<HUDText>();
@@ -167,17 +164,15 @@ public static class Program
         return label;
     }
 
-    static Transform HitArea(Enemy enemy, string name, float y, float z, float radius, float damage)
+    static void HitArea(Enemy enemy, string name, float y, float z, float radius, float damage)
     {
         GameObject part = Make(name, enemy.transform, 0, y, z);
         HitArea area = part.AddComponent<HitArea>();
         area.damager = enemy;
         area.damage = damage;
         part.AddComponent<SphereCollider>().radius = radius;
-        return part.transform;
     }
 
-    /// <summary>Runs one command line; an unknown command or a bad argument is said on one line.</summary>
     public static void Do(string line)
     {
         string[] words = line.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
@@ -234,7 +229,7 @@ public static class Program
     // Looks from the bullet spawn at a beast's head or body, as a user does with the mouse.
     static void Aim(int beast, bool head)
     {
-        Vector3 at = parts[2 * beast + (head ? 0 : 1)].position;
+        Vector3 at = Object.FindObjectsOfType<HitArea>().First(h => h.damager == beasts[beast] && h.damage > 1 == head).transform.position;
         Player.instance.GetComponent<MouseLooking>().SetRotation(Quaternion.LookRotation(at - Player.instance.bulletSpawn.position));
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's built-in components, services and math types (left-handed, y up, degrees, Euler order Z, X, Y): no renderer, no sound device, no art.
+// Stand-in for the Unity engine's components, services and math (Euler order Z, X, Y): nothing drawn or heard.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -88,12 +88,7 @@ namespace UnityEngine
 
         public AnimationState this[string name]
         {
-            get
-            {
-                AnimationState s;
-                if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState();
-                return s;
-            }
+            get { return states.ContainsKey(name) ? states[name] : states[name] = new AnimationState(); }
         }
 
         public void Play(string name, PlayMode mode = PlayMode.StopSameLayer)
@@ -127,14 +122,9 @@ namespace UnityEngine
         }
     }
 
-    public class Camera : Behaviour
-    {
-        public float fieldOfView = 60;
-    }
+    public class Camera : Behaviour { public float fieldOfView = 60; }
 
-    public class AudioClip : Object
-    {
-    }
+    public class AudioClip : Object { }
 
     public static class AudioSource
     {
@@ -167,11 +157,7 @@ namespace UnityEngine
     {
         internal static Dictionary<string, int> values = new Dictionary<string, int>();
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            int v;
-            return values.TryGetValue(key, out v) ? v : defaultValue;
-        }
+        public static int GetInt(string key, int defaultValue = 0) { return values.ContainsKey(key) ? values[key] : defaultValue; }
 
         public static void SetInt(string key, int value) { values[key] = value; }
     }
