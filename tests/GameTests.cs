@@ -4,8 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class GameTests
 {
     static Player player { get { return Player.instance; } }
@@ -87,7 +85,9 @@ public class GameTests
         Object.FindObjectsOfType<HitArea>()[1].damage = 0.75f;
         Sees("beast 0 Shooting hp 54", Settled + "aim 0;send OnShoot;wait 0.3;show");
         beasts[0].ApplyDamage(100, Vector3.zero);
-        Sees("label " + GameUI.instance.coins.text + "\n", "aim 0;send OnShoot;wait 0.3;show");
+        string coins = GameUI.instance.coins.text;
+        Run("aim 0;send OnShoot;wait 0.3");
+        Assert.Equal(coins, GameUI.instance.coins.text);
         Assert.Equal(-71, beasts[0].hp);
     }
 
@@ -114,8 +114,11 @@ public class GameTests
         Game(Settled, 2);
         Assert.All(beasts, b => Assert.True(b.status == Enemy.Status.Shooting && b.target.isCover
             && Vector3.Dot(b.transform.forward, (player.transform.position - b.transform.position).normalized) > 0.9f));
-        while (!player.IsDead())
-            Assert.True(Run("wait 0.02;show").StartsWith("label HP: " + player.hp + "/100\n"));
+        for (int i = 0; i < 3000 && !player.IsDead(); i++)
+        {
+            Run("wait 0.02");
+            Assert.Equal("HP: " + player.hp + "/100", GameUI.instance.hp.text);
+        }
         string screen = Run("send OnShoot;wait 2.9;show");
         Assert.Contains("label Ammo: 4/2\nlabel $0\nlabel level failed", screen);
         Assert.DoesNotContain("level loaded", screen);

@@ -8,11 +8,12 @@ namespace UnityEngine
     // Mass 1, no gravity: the next fixed step applies the forces, then moves it.
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
+        public Vector3 velocity;
         internal Vector3 force;
 
         public void AddForce(Vector3 force) { this.force += force; }
-        public void AddRelativeTorque(Vector3 torque) { angularVelocity += transform.rotation * torque * Time.fixedDeltaTime; }
+        // Nothing is drawn, so a spin is not kept.
+        public void AddRelativeTorque(Vector3 torque) { }
     }
 
     public class Collider : Component
@@ -44,7 +45,6 @@ namespace UnityEngine
                 r.velocity += r.force * Time.fixedDeltaTime;
                 r.force = Vector3.zero;
                 r.transform.position += r.velocity * Time.fixedDeltaTime;
-                r.transform.Rotate(r.angularVelocity * Time.fixedDeltaTime * Mathf.Rad2Deg);
             }
             var met = new List<Tuple<float, SphereCollider, SphereCollider>>();
             for (int i = 0; i < spheres.Count; i++)
