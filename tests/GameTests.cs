@@ -60,10 +60,13 @@ public class GameTests
         Run("wait 0.02");
         Assert.True(player.transform.forward.y > 0.01f);
         Sees("civilian 0 at (-16.4, 0.0, 13.1)", "wait 1;show");
+        Run("axis Mouse X 18;wait 0.02;axis Mouse X 0");
         for (int i = 0; i < 6; i++)
             Run("wait 0.2;mouse 0");
         Assert.Equal("Ammo: 0/2", GameUI.instance.ammo.text);
         Assert.Equal("You must reload", GameUI.instance.noAmmo.text);
+        Run("wait 3");
+        Assert.Empty(Object.FindObjectsOfType<Bullet>());
     }
 
     [Fact]
@@ -94,7 +97,7 @@ public class GameTests
     [Fact]
     public void WavesEndWithTheLastBeastAndAreasFollowUntilTheLevelIsCompleted()
     {
-        Game("wait 0.3");
+        Game("wait 0.3;send OnShoot");
         beasts[0].ApplyDamage(100, Vector3.zero);
         beasts[1].ApplyDamage(100, Vector3.zero);
         Run("wait 3.1");
@@ -103,6 +106,8 @@ public class GameTests
         string coins = GameUI.instance.coins.text;
         Sees("label WAVE 2", "wait 3.1;show");
         Assert.All(beasts, b => Assert.True(b.gameObject.activeSelf && b.hp == 100 && b.status != Enemy.Status.Shooting));
+        Run("send OnShoot");
+        Assert.All(beasts, b => Assert.Equal(Enemy.Status.MoveToTarget, b.status));
         Sees("at (100.0, 1.6, 0.0)", "key T;wait 0.1;show");
         Sees("label level completed", "send OnNextArea;send OnNextArea;show");
         Assert.Equal(coins, "$" + Player.GetFunds());
