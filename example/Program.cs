@@ -50,6 +50,7 @@ public static class Program
         ui.levelCompleted = Label(uiObject, "level completed", false);
         ui.levelFailed = Label(uiObject, "level failed", false);
         ui.scope = Make("scope zoom", uiObject.transform).AddComponent<UISlider>();
+        ui.scope.sliderValue = 0.5f;
         ui.pauseButton = Label(uiObject, "Pause", true).gameObject;
         ui.pauseMenu = Label(uiObject, "Paused: Resume | Restart", false).gameObject;
         ui.gunShopUI = Make("gun shop");
