@@ -230,7 +230,7 @@ public static class Program
     // Looks from the bullet spawn at a beast's head or body, as a user does with the mouse.
     static void Aim(int beast, bool head)
     {
-        Vector3 at = Object.FindObjectsOfType<HitArea>().First(h => h.damager == beasts[beast] && h.damage > 1 == head).transform.position;
+        Vector3 at = Object.FindObjectsOfType<HitArea>().First(h => h.damager == beasts[beast] && (h.gameObject.name == "head") == head).transform.position;
         Player.instance.GetComponent<MouseLooking>().SetRotation(Quaternion.LookRotation(at - Player.instance.bulletSpawn.position));
     }
 
