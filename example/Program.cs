@@ -222,8 +222,6 @@ public static class Program
     static void Axis(string[] words)
     {
         string name = string.Join(" ", words, 1, words.Length - 2);
-        if (!"Horizontal|Vertical|Mouse X|Mouse Y".Split('|').Contains(name))
-            throw new System.ArgumentException("no axis " + name);
         Input.SetAxis(name, Number(words[words.Length - 1]));
     }
 

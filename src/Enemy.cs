@@ -91,7 +91,7 @@ public class Enemy : MonoBehaviour
             hudText.hpBar.sliderValue= 1f;
         }
 
-        transform.rotation.SetLookRotation(new Vector3(0.0f, Random.Range(0, 180), 0.0f));
+        transform.rotation = Quaternion.Euler(0.0f, Random.Range(0, 180), 0.0f);
 	}
 	
 	void Start () {
@@ -390,7 +390,7 @@ public class Enemy : MonoBehaviour
         if (Random.value < ITEM_DROP_RATE * multiplier)
         {
             Item item = ItemManager.instance.SpawnProp(transform.position);
-            item.hudText = hudText;
+            if (item) item.hudText = hudText;
         }
 
 		// Deactivated before the wave update so this beast is no longer counted as active.

@@ -194,7 +194,7 @@ public class GameUI : MonoBehaviour
         Player.instance.NextGun();
     }
 
-    void FixedUpdate()
+    void LateUpdate()
     {
         // Escape only pauses; resume goes through the pause menu.
         if (Input.GetKeyUp(KeyCode.Escape))

@@ -153,6 +153,7 @@ public class Gun : MonoBehaviour {
     public void Reset()
     {
         SelectCamera(CameraState.Normal);
+        indexcamera = CameraState.Normal; isZooming = false; gunState = GunState.Idle;
         ammoin = AMMO_CAPACITY;
         ammoClip = INIT_AMMO_CLIP;
         GameUI.instance.UpdateAmmo(ammoClip, ammoin);
@@ -273,7 +274,7 @@ public class Gun : MonoBehaviour {
 		else
 		{
 			indexcamera = CameraState.Normal;
-            gunState = GunState.Idle;
+            if (gunState != GunState.Reload) gunState = GunState.Idle;
 			isZooming =false;
 		}
 		SelectCamera(indexcamera);
@@ -357,6 +358,7 @@ public class Gun : MonoBehaviour {
 
         yield return new WaitForSeconds(1.2f);
 
+        if (gunState == GunState.Reload) yield break;
         gunState = GunState.Idle;
         if (isZooming)
         {

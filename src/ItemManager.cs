@@ -16,6 +16,7 @@ public class ItemManager : MonoBehaviour {
     /// </summary>
     public Item SpawnProp (Vector3 position) 
     {
+        if (items.Length == 0) return null;
         return Instantiate(items[Random.Range(0, items.Length)], position, Quaternion.identity) as Item;
     }
 

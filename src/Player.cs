@@ -57,7 +57,6 @@ public class Player : MonoBehaviour
         return PlayerPrefs.GetInt("funds", 0);
     }
 
-    // Banks the coins of this level into the funds.
     public static void FinishLevel()
     {
         PlayerPrefs.SetInt("funds", GetFunds() + instance.coins);

@@ -133,7 +133,7 @@ public class GameTests
     [Fact]
     public void ReloadFillsTheClipFromASpareOne()
     {
-        Assert.Contains("Ammo: 4/2", Game("wait 0.3;send OnShoot;wait 0.3;send ReloadGun;wait 0.7;send OnShoot;show"));
+        Assert.Contains("Ammo: 4/2", Game("wait 0.3;mouse 1;send OnShoot;wait 1.5;send ReloadGun;wait 0.7;send OnShoot;show"));
         Sees("Ammo: 5/1", "wait 0.2;show");
         Run("send ReloadGun;wait 1;send ReloadGun;wait 1");
         for (int i = 0; i < 6; i++)
@@ -159,6 +159,7 @@ public class GameTests
         Sees("camera normal", "send ReloadGun;show");
         Sees("camera scope", "wait 1;show");
         Assert.DoesNotContain("scope", Run("send OnZoom;show"));
+        Sees("rounds 5 clips 0 camera normal", "mouse 1;send OnShoot;wait 2.5;send ReloadGun;mouse 1;wait 1;show");
     }
 
     [Fact]
@@ -199,7 +200,8 @@ public class GameTests
         Run("send OnResume;wait 0.5");
         Assert.NotEqual(at, beasts[0].transform.position);
         player.DoDamage(30);
-        Sees("label HP: 100/100\nlabel Ammo: 5/2\nlabel $0\nlabel WAVE 1\nlabel Pause\nplayer hp 100/100 at (0.0, 1.6, 0.0)", "send OnNextArea;send OnNextArea;send OnRestart;wait 0.1;show");
+        Sees("label HP: 100/100\nlabel Ammo: 5/2\nlabel $0\nlabel WAVE 1\nlabel Pause\nplayer hp 100/100 at (0.0, 1.6, 0.0)", "send OnNextArea;send OnNextArea;send ReloadGun;send OnRestart;wait 0.1;show");
+        Sees("Ammo: 5/2", "wait 0.8;show");
     }
 
     [Fact]

@@ -42,9 +42,9 @@ namespace UnityEngine
             foreach (SphereCollider s in spheres) s.last = s.last ?? s.transform.position;
             foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody>())
             {
-                r.velocity += r.force * Time.fixedDeltaTime;
+                r.velocity += r.force * Time.deltaTime;
                 r.force = Vector3.zero;
-                r.transform.position += r.velocity * Time.fixedDeltaTime;
+                r.transform.position += r.velocity * Time.deltaTime;
             }
             var met = new List<Tuple<float, SphereCollider, SphereCollider>>();
             for (int i = 0; i < spheres.Count; i++)
@@ -230,8 +230,6 @@ namespace UnityEngine
             Vector3 f = forward.normalized;
             return Euler(-(float)Math.Asin(f.y) * Mathf.Rad2Deg, (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg, 0);
         }
-
-        public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
 
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
