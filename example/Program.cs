@@ -125,7 +125,7 @@ public static class Program
             {
                 GameObject beast = Make("beast " + beasts.Count, area.enemies.transform, 4 * b - 4, 0, b == 1 ? 20 : 16);
                 Enemy enemy = area.enemies.enemies[b] = beast.AddComponent<Enemy>();
-                beast.AddComponent<NavAgent>();
+                beast.AddComponent<NavMeshAgent>();
                 enemy.Myself = Make("model", beast.transform).transform;
                 enemy.Myself.gameObject.AddComponent<Animation>();
                 HitArea(enemy, "head", 1.8f, 0.5f, 0.4f, 2.0f);
@@ -145,7 +145,7 @@ public static class Program
             GameObject civilian = Make("civilian " + c, null, 20 * c - 10, 0, 8);
             civilian.tag = "Civilian";
             civilian.AddComponent<Civilian>();
-            civilian.AddComponent<NavAgent>();
+            civilian.AddComponent<NavMeshAgent>();
         }
     }
 

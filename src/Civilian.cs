@@ -13,7 +13,7 @@ public class Civilian : MonoBehaviour
         Vector3 away = transform.position - Player.instance.transform.position;
         away.y = 0.0f;
 
-        NavAgent agent = GetComponent<NavAgent>();
+        NavMeshAgent agent = GetComponent<NavMeshAgent>();
         agent.speed = runSpeed;
         agent.SetDestination(transform.position + away.normalized * runDistance);
     }

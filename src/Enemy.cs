@@ -10,7 +10,7 @@ public class Enemy : MonoBehaviour
     public enum Status { MoveToTarget, Shooting, Idle, Dead };
     public Status _status = Status.Idle;
     public Transform Myself;
-    public NavAgent navMeshAgent;
+    public NavMeshAgent navMeshAgent;
 	
 	public AudioClip chargeSound;
 	public AudioClip deadSound;
@@ -70,7 +70,7 @@ public class Enemy : MonoBehaviour
 	
 	void Awake () {
         initPos = transform.position;
-        navMeshAgent = GetComponent<NavAgent>();
+        navMeshAgent = GetComponent<NavMeshAgent>();
         navMeshAgent.stoppingDistance = 0.5f;
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
 

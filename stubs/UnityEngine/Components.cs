@@ -122,6 +122,27 @@ namespace UnityEngine
         }
     }
 
+    // No mesh: walks straight to the destination, facing the way it goes, until within stoppingDistance.
+    public class NavMeshAgent : Behaviour
+    {
+        public float speed, stoppingDistance;
+        Vector3 destination;
+        bool moving;
+
+        public void SetDestination(Vector3 point) { destination = point; moving = true; }
+        public void Stop() { moving = false; }
+
+        void Update()
+        {
+            Vector3 toDestination = destination - transform.position;
+            float distance = toDestination.magnitude;
+            if (!moving || !(moving = distance > stoppingDistance)) return;
+
+            transform.rotation = Quaternion.LookRotation(toDestination);
+            transform.position += toDestination * (Mathf.Min(speed * Time.deltaTime, distance) / distance);
+        }
+    }
+
     public class Camera : Behaviour { public float fieldOfView = 60; }
 
     public class AudioClip : Object { }
