@@ -156,7 +156,7 @@ public class Enemy : MonoBehaviour
         }
 
         // Cast truncates, so 3 damage at 0.6 becomes 1.
-        damage = (int)(damage * DIFFICULTY_REDUCE[(int)LevelManager.currentDifficulty]);
+        damage = (int)(damage * DIFFICULTY_REDUCE[LevelManager.currentDifficulty]);
 		
 		hp -= damage;
         velositydamage = velosity;
@@ -218,7 +218,7 @@ public class Enemy : MonoBehaviour
 			Debug.Log (gameObject + " reached target");
             isTargetReached = true;
 
-			if (target.GetComponent<Target>().isCover) {
+			if (target.isCover) {
 				inCover = true;
 			}
             // Peaceful beasts idle at the target; hostile ones attack from it.

@@ -292,7 +292,7 @@ public class Gun : MonoBehaviour {
             // Start the wave!
             foreach (Enemy e in LevelManager.instance.currentArea.enemies.enemies)
             {
-                e.GetComponent<Enemy>().ActHostile();
+                e.ActHostile();
             }
 
 
