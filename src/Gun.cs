@@ -82,7 +82,7 @@ public class Gun : MonoBehaviour {
 	public AudioClip SoundBoltStart;
 
 	bool boltout = false;
-    CameraState indexcamera;
+    CameraState cameraState;
     float timefire;
     GunState gunState;
     /// <summary>
@@ -111,13 +111,13 @@ public class Gun : MonoBehaviour {
         GameUI.instance.UpdateAmmo(ammoClip, ammoin);
 	}
 	
-	public void SelectCamera(CameraState index)
+	public void SelectCamera(CameraState state)
 	{
         // We must have scope camera to use zoom.
-        if (index == CameraState.Scope && !ScopeCamera)
+        if (state == CameraState.Scope && !ScopeCamera)
             return;
 
-		switch(index)
+		switch(state)
 		{
             case CameraState.Normal:
 			if(NormalCamera)	NormalCamera.camera.gameObject.SetActive(true);
@@ -143,7 +143,7 @@ public class Gun : MonoBehaviour {
     void OnGUI()
     {
         if(ammoin<=0)
-            if (indexcamera == CameraState.Scope)
+            if (cameraState == CameraState.Scope)
             {
                 GUI.Label(new Rect(Screen.width / 2, Screen.height / 2, 300, 20), "reload");
             }
@@ -153,7 +153,7 @@ public class Gun : MonoBehaviour {
     public void Reset()
     {
         SelectCamera(CameraState.Normal);
-        indexcamera = CameraState.Normal; isZooming = false; gunState = GunState.Idle;
+        cameraState = CameraState.Normal; isZooming = false; gunState = GunState.Idle;
         ammoin = AMMO_CAPACITY;
         ammoClip = INIT_AMMO_CLIP;
         GameUI.instance.UpdateAmmo(ammoClip, ammoin);
@@ -233,7 +233,7 @@ public class Gun : MonoBehaviour {
         // Update Stun / Recoil status
         if (transform.parent.GetComponent<MouseLooking>())
         {
-            if (indexcamera == CameraState.Scope)
+            if (cameraState == CameraState.Scope)
             {
                 if (ScopeCamera)
                 {
@@ -241,7 +241,7 @@ public class Gun : MonoBehaviour {
                 }
                 else
                 {
-                    indexcamera = CameraState.Normal;
+                    cameraState = CameraState.Normal;
                 }
             }
             else
@@ -266,18 +266,18 @@ public class Gun : MonoBehaviour {
 	
 	public void Zoom()
 	{
-		if(indexcamera != CameraState.Scope)
+		if(cameraState != CameraState.Scope)
 		{
-			indexcamera = CameraState.Scope;
+			cameraState = CameraState.Scope;
 			isZooming = true;
 		}
 		else
 		{
-			indexcamera = CameraState.Normal;
+			cameraState = CameraState.Normal;
             if (gunState != GunState.Reload) gunState = GunState.Idle;
 			isZooming =false;
 		}
-		SelectCamera(indexcamera);
+		SelectCamera(cameraState);
 	}
 	
 	public void Shoot()
@@ -383,7 +383,7 @@ public class Gun : MonoBehaviour {
 
     public void Reload()
     {
-        if (indexcamera != CameraState.Normal)
+        if (cameraState != CameraState.Normal)
         {
             SelectCamera(CameraState.Normal);
         }
