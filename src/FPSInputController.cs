@@ -1,13 +1,13 @@
 using UnityEngine;
  
+/// <summary>
+/// Reads movement input and shapes its magnitude for the motor.
+/// </summary>
 [RequireComponent(typeof (CharacterMotor))]
 [AddComponentMenu("Character/FPS Input Controller")]
  
 public class FPSInputController : MonoBehaviour
 {
-    /// <summary>
-    /// Reads movement input and shapes its magnitude for the motor.
-    /// </summary>
     private CharacterMotor motor;
     void  Awake (){
 		    motor = GetComponent<CharacterMotor>();
@@ -17,9 +17,8 @@ public class FPSInputController : MonoBehaviour
     void Update (){
 		// Get the input vector from kayboard or analog stick
 
-        Vector3 directionVector = Vector3.zero;
             // Y stays zero so input only moves along the ground plane.
-            directionVector = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
+            Vector3 directionVector = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
         
         if(directionVector != Vector3.zero)
 	{
