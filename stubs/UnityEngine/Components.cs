@@ -134,9 +134,10 @@ namespace UnityEngine
 
         void Update()
         {
+            if (!moving) return;
             Vector3 toDestination = destination - transform.position;
             float distance = toDestination.magnitude;
-            if (!moving || !(moving = distance > stoppingDistance)) return;
+            if (distance <= stoppingDistance) { moving = false; return; }
 
             transform.rotation = Quaternion.LookRotation(toDestination);
             transform.position += toDestination * (Mathf.Min(speed * Time.deltaTime, distance) / distance);
